@@ -1,0 +1,59 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Turns the four PlaneButton children into an x/y direction. Up gives y = -1 and left gives x =
+/// +1, so the callers must expect this sign convention.
+/// </summary>
+[System.Serializable]
+[AddComponentMenu("TKR_GAME/Scripts/Plane/CrossPad")]
+public class PlaneCrossPad : MonoBehaviour
+{
+    public PlaneCrossPad()
+    {
+    }
+
+    public GameObject UP;
+    public GameObject DOWN;
+    public GameObject LEFT;
+    public GameObject RIGHT;
+    private Vector2 position;
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+        // UP is checked first, so if UP and DOWN are pressed together, UP wins; LEFT likewise wins
+        // over RIGHT.
+        if ((bool) this.UP && ((PlaneButton) this.UP.GetComponent(typeof(PlaneButton))).IsPressed())
+            this.position.y = -1;
+        else if ((bool) this.DOWN && ((PlaneButton) this.DOWN.GetComponent(typeof(PlaneButton))).IsPressed())
+            this.position.y = 1;
+        else
+            this.position.y = 0;
+        if ((bool) this.LEFT && ((PlaneButton) this.LEFT.GetComponent(typeof(PlaneButton))).IsPressed())
+            this.position.x = 1;
+        else if ((bool) this.RIGHT && ((PlaneButton) this.RIGHT.GetComponent(typeof(PlaneButton))).IsPressed())
+            this.position.x = -1;
+        else
+            this.position.x = 0;
+    }
+
+    public virtual int GetX()
+    {
+        int x_value = (int) this.position.x;
+        return x_value;
+    }
+
+    public virtual int GetY()
+    {
+        int y_value = (int) this.position.y;
+        return y_value;
+    }
+
+    public virtual void Main()
+    {
+    }
+}

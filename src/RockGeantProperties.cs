@@ -1,0 +1,226 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+[AddComponentMenu("TKR_GAME/Properties/Boss/GeantRock")]
+public class RockGeantProperties : MonoBehaviour 
+{
+	public AudioClip[] sound_liste;
+	public float health = 9.0f;
+	
+	public float death_force = 5.0f;
+	
+	public GameObject start_area;
+	public GameObject end_area;
+	
+	public GameObject zone_left;
+	public GameObject zone_right;
+	
+	public GameObject[] stones;
+	public GameObject[] crystals;
+	
+	private float current_health;
+	private bool untouchable;
+	
+	private RockGeantController boss_ctrls;
+
+	private Vector3 start_pos = Vector3.zero;
+	
+	// Use this for initialization
+	public void Start ()
+	{
+		start_pos = transform.position;
+		boss_ctrls = GetComponent(typeof(RockGeantController)) as RockGeantController;
+		current_health = health;
+	}
+	
+	// Update is called once per frame
+	public void Update () 
+	{
+		// Runs whenever the hero is not ready, so Reset starts again on every such frame until the
+		// hero is ready.
+		if(!((TikratorProperties) boss_ctrls.GetTarget().GetComponent(typeof(TikratorProperties))).IsReady())
+			//If Tikrator just died | In Screw manner
+			StartCoroutine(Reset());
+		
+		//Life point == NULLITY
+		if(current_health < 1)
+		{
+			animation.Play("GeantRock@Die",PlayMode.StopAll);
+			collider.enabled = false;
+		}
+	}
+	
+	/// <summary>
+	/// Restores health, position, camera and an open arena, then rewinds the intro pose and sets
+	/// the controller unready so the fight can start again.
+	/// </summary>
+	public IEnumerator Reset()
+	{
+		//CHANGE THE CAMERA ORIENTATION
+		boss_ctrls.SwitchTarget(70, boss_ctrls.GetTarget().transform);
+		
+		current_health = health;
+		transform.position = start_pos;
+
+		// Turning the fight camera's collider back on lets the controller's Update wait for the
+		// next trigger.
+		boss_ctrls.fight_camera.collider.enabled = true;
+		
+		start_area.SetActive(false);
+		((ZoneInstruction) start_area.GetComponent(typeof(ZoneInstruction))).type_zone = ZoneType.NONE;
+		
+		end_area.SetActive(false);
+		((ZoneInstruction) end_area.GetComponent(typeof(ZoneInstruction))).type_zone = ZoneType.NONE;
+
+		((PlaneBossManager) FindObjectOfType(typeof(PlaneBossManager))).RemoveBossBar();
+		((CameraGameScreen) FindObjectOfType(typeof(CameraGameScreen))).SwitchSound();
+		
+		animation.Play("GeantRock@Intro",PlayMode.StopAll);
+		// One short frame of the intro clip sets its first pose before stopping.
+		yield return new WaitForSeconds(0.01f);
+		animation.Stop();
+		boss_ctrls.SetUnReady();
+	}
+	
+	/// <summary>
+	/// Queued, so the cry plays after the intro finishes.
+	/// </summary>
+	public void Intro()
+	{
+		DoAction("GeantRock@Intro");
+		DoAction("GeantRock@Cry");
+	}
+	
+	public void DoSound(int index)
+	{
+		((AudioPlayer)GetComponent(typeof(AudioPlayer))).PlayHere(sound_liste[index]);
+	}
+	
+	public void DoAction(string anim_name)
+	{
+		// Idle runs at half speed; every other clip at normal speed.
+		if(anim_name.Equals("GeantRock@Idle"))
+			animation[anim_name].speed = 0.5f;
+		else
+			animation[anim_name].speed = 1.0f;	
+		
+		animation.PlayQueued(anim_name);
+	}
+	
+	public void AddDamage(float damage_value)
+	{
+		// Hits after health drops below 1 are ignored, so health cannot be pushed further past
+		// death.
+		if(current_health >= 1)
+		{
+			current_health -= damage_value;
+			
+			iTween.PunchScale(gameObject, new Vector3(0.35f, 0.5f, 0.35f), 0.5f);
+			
+			animation.Play("GeantRock@Hit",PlayMode.StopAll);
+		}
+	}
+	
+	public void SetTouchable(){ untouchable = false;}
+	
+	/// <summary>
+	/// Turns both arena edges on as GO_BACK_ZONE to keep the hero inside during the fight.
+	/// </summary>
+	public void CloseZone()
+	{
+		start_area.SetActive(true);
+		((ZoneInstruction) start_area.GetComponent(typeof(ZoneInstruction))).type_zone = ZoneType.GO_BACK_ZONE;
+		end_area.SetActive(true);
+		((ZoneInstruction) end_area.GetComponent(typeof(ZoneInstruction))).type_zone = ZoneType.GO_BACK_ZONE;
+	}
+	
+	/// <summary>
+	/// Drops the stones one by one, 0.15 s apart, ordered by the facing side; empty slots are
+	/// skipped with no delay. Fall force is twice death_force, 10 by default.
+	/// </summary>
+	public IEnumerator FallAttack(bool right)
+	{
+		int i = 0;
+		if(right)
+		{
+			//Good Looting
+			for(i=0; i<=stones.Length-1; i++)
+			{
+				if(stones[i])
+				{
+					((Weapon_boss) stones[i].GetComponent(typeof(Weapon_boss))).DoFall(death_force * 2);
+					yield return new WaitForSeconds(0.15f);
+				}
+			}
+		}
+		else
+		{
+			for(i=stones.Length-1; i>=0; i--)
+			{
+				if(stones[i])
+				{
+					((Weapon_boss) stones[i].GetComponent(typeof(Weapon_boss))).DoFall(death_force * 2);
+					yield return new WaitForSeconds(0.15f);
+				}
+			}
+		}
+	}
+	
+	public IEnumerator WaveAttack(bool right)
+	{
+		int i = 0;
+		
+		if(right)
+		{
+			//Good Looting
+			for(i=0; i<=crystals.Length-1; i++)
+			{
+				if(crystals[i])
+				{
+					//Reset rotation
+					Quaternion rotation = crystals[i].transform.rotation;
+					// This writes a raw quaternion component, not an angle in degrees, and the
+					// other components are left as they were.
+					rotation.y = 335;
+					crystals[i].transform.rotation = rotation;
+			
+					((Weapon_boss) crystals[i].GetComponent(typeof(Weapon_boss))).DoPush(8, true, boss_ctrls.speed_attack);
+					yield return new WaitForSeconds(0.15f);
+				}
+			}
+		}
+		else
+		{
+			//Bad Looting
+			for(i=crystals.Length-1; i>=0; i--)
+			{
+				if(crystals[i])
+				{
+					//Reset rotation
+					Quaternion rotation = crystals[i].transform.rotation;
+					rotation.y = 35;
+					crystals[i].transform.rotation = rotation;
+					
+					((Weapon_boss) crystals[i].GetComponent(typeof(Weapon_boss))).DoPush(8, true, boss_ctrls.speed_attack);
+					yield return new WaitForSeconds(0.15f);
+				}
+			}
+		}
+	}
+	
+	public void OnTriggerEnter(Collider other)
+	{
+	    if (other.tag.Equals("Weapon_hero"))
+	    {
+			// A hit counts 3 while the hero is a big ball, otherwise 1; at 9 health that is 3 big
+			// hits or 9 normal ones.
+			if(((TikratorProperties) FindObjectOfType(typeof(TikratorProperties))).IsBigBall())
+	    		AddDamage(3);
+    		else
+    			AddDamage(1);
+	    }
+	}
+	
+	public int GetCurrentHealth(){return (int) current_health;}
+}
