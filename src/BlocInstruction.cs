@@ -31,9 +31,9 @@ public class BlocInstruction : MonoBehaviour {
 					if(change_to.Equals(InstructionChangeTo.REMOVE_TRIGGER)) {
 						Destroy(this.gameObject);
 					} else {
-						getChangeTo = (int)change_to;
-						// Relies on InstructionChangeTo values matching Instruction values
-						// numerically.
+						// InstructionChangeTo has no NONE, so each of its values sits one below the
+						// Instruction of the same name.
+						getChangeTo = (int)change_to + 1;
 						instruction = (Instruction)getChangeTo;
 					}
 					

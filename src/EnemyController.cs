@@ -270,11 +270,10 @@ public class EnemyController : MonoBehaviour {
 			// draw blue sphere for search range
 			Gizmos.color = Color.blue;
 			Gizmos.DrawWireSphere(transform.position, search_range);
-			// Draw sphere to home
+			// Draw sphere to home, with the return home range
 			Gizmos.color = Color.green;
-			// The home sphere is drawn with the search range, not the return range.
 			if(home_point)
-				Gizmos.DrawWireSphere(home_point.transform.position, search_range);
+				Gizmos.DrawWireSphere(home_point.transform.position, return_home_range);
 		}
 
 	}

@@ -27,6 +27,8 @@ public class GUIButton : MonoBehaviour
 		GetButtonDown ();
 		GetButtonUp() ;
 
+		// The state flips only when a touch has begun on this button.
+		if (button_pressed)
 		switch (type)
 		{
 			case GUIButtonType.PAUSE:

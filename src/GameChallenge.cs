@@ -150,9 +150,8 @@ public class GameChallenge : MonoBehaviour {
 	}
 	
 	public virtual void AddDeadEnemis() {
-		// Lets the count reach at most one past the enemy total, after which EnemisChallenge no
-		// longer matches.
-		if (enemis_dead <= enemis_count) //Only times to hit's used it.
+		// The count stops at the enemy total, so an enemy counted twice keeps the enemy star.
+		if (enemis_dead < enemis_count) //Only times to hit's used it.
 			enemis_dead++;
 	}
 	

@@ -166,9 +166,8 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	public virtual void EndLevel(int world_index, int level_index) {
-		// Finishing level 5 writes 0 to the world's lock key; other levels increment the world's
-		// done counter.
-		if(level_index == 5) PlayerPrefs.SetInt ("W_"+world_index+"_lock", 0);
+		// Finishing level 5 opens the next world; other levels increment the world's done counter.
+		if(level_index == 5) PlayerPrefs.SetInt ("W_"+(world_index+1)+"_lock", 1);
 		else PlayerPrefs.SetInt ("W_"+world_index+"_level_done",PlayerPrefs.GetInt("W_"+world_index+"_level_done")+1);
 	}
 	

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 
 
-public enum MovementType {NONE = 0, ROTATION = 1, HORIZONTAL = 2, VERTICAL = 3, DESTROYABLE = 4, FALL = 5, SHAKE = 6, MOVEABLE = 7};
-
 [AddComponentMenu ("TKR_GAME/Scripts/Items/Action")]
 
 [System.Serializable]

@@ -1,8 +1,6 @@
 using UnityEngine;
 
 
-public enum ItemsType {NONE = 0 , COINS = 1 , KEY = 2 , HEART = 3 , BIG_BALL = 4, RAFALE_BALL = 5, EXTRA_HEART = 6}
-
 [AddComponentMenu ("TKR_GAME/Scripts/Items/PickUp")]
 
 [System.Serializable]

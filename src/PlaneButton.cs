@@ -50,14 +50,14 @@ public class PlaneButton : MonoBehaviour
 		if(!SM) SM = ScreenManager.GetInstance();
 		if(!GCE) GCE = FindObjectOfType(typeof(GameChallenge)) as GameChallenge;
 		if(!main_cam) main_cam = GetMainCamera();
+		if(main_cam) screen_pos = main_cam.WorldToViewportPoint(transform.position);
 		if(auto_scale) ReScale();
 	}
 	
 	// Update is called once per frame
 	public virtual void Update ()
 	{
-		// Keeps the button pinned to a viewport position every frame. screen_pos is never assigned
-		// here, so it stays at the viewport origin.
+		// Keeps the button pinned every frame to the viewport point it had at Start.
 		if(position_fixed) transform.position = main_cam.ViewportToWorldPoint(screen_pos);
 		
 		if(enable)
@@ -78,10 +78,12 @@ public class PlaneButton : MonoBehaviour
 			
 			if(this.textures.Length > 0) this.renderer.material = textures[index];
 			
-			// Every button picks texture 1 when sound is on and texture 0 when it is off, whatever
-			// its type.
-			if(GM && GM.IsSoundEnable()) SetIndex(1);
-			else SetIndex(0);
+			// The SOUND button picks texture 1 when sound is on and texture 0 when it is off.
+			if(type.Equals(PlaneButtonType.SOUND))
+			{
+				if(GM && GM.IsSoundEnable()) SetIndex(1);
+				else SetIndex(0);
+			}
 		}
 		else
 		{

@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Turns the four PlaneButton children into an x/y direction. Up gives y = -1 and left gives x =
-/// +1, so the callers must expect this sign convention.
+/// Turns the four PlaneButton children into an x/y direction. Right and up give +1, left and down
+/// -1, as the keyboard axes do.
 /// </summary>
 [System.Serializable]
 [AddComponentMenu("TKR_GAME/Scripts/Plane/CrossPad")]
@@ -28,15 +28,15 @@ public class PlaneCrossPad : MonoBehaviour
         // UP is checked first, so if UP and DOWN are pressed together, UP wins; LEFT likewise wins
         // over RIGHT.
         if ((bool) this.UP && ((PlaneButton) this.UP.GetComponent(typeof(PlaneButton))).IsPressed())
-            this.position.y = -1;
-        else if ((bool) this.DOWN && ((PlaneButton) this.DOWN.GetComponent(typeof(PlaneButton))).IsPressed())
             this.position.y = 1;
+        else if ((bool) this.DOWN && ((PlaneButton) this.DOWN.GetComponent(typeof(PlaneButton))).IsPressed())
+            this.position.y = -1;
         else
             this.position.y = 0;
         if ((bool) this.LEFT && ((PlaneButton) this.LEFT.GetComponent(typeof(PlaneButton))).IsPressed())
-            this.position.x = 1;
-        else if ((bool) this.RIGHT && ((PlaneButton) this.RIGHT.GetComponent(typeof(PlaneButton))).IsPressed())
             this.position.x = -1;
+        else if ((bool) this.RIGHT && ((PlaneButton) this.RIGHT.GetComponent(typeof(PlaneButton))).IsPressed())
+            this.position.x = 1;
         else
             this.position.x = 0;
     }

@@ -76,8 +76,8 @@ public class PushButtonGame : MonoBehaviour
 			// every physics step until the target sits exactly on the destination.
 			if ( !target.transform.position.Equals(destination.position) )
 			{
-			  // Each step aims one unit below the button's current height, not below its start.
-			  options = iTween.Hash("y" , button_push.transform.position.y - 1 , "time" , 1.5f , "easetype" , "easeInElastic");
+			  // Each step aims one unit below the button's start, where it rests while stood on.
+			  options = iTween.Hash("y" , start_pos_button.y - 1 , "time" , 1.5f , "easetype" , "easeInElastic");
 	          iTween.MoveTo(button_push , options);
 		      MoveTo(destination.position);		
 			}

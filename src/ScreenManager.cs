@@ -35,15 +35,15 @@ public class ScreenManager : MonoBehaviour
             UnityEngine.Object.DestroyImmediate(this.gameObject, true);
         this.ID = ScreenManager.Instance.GetInstanceID();
         UnityEngine.Object.DontDestroyOnLoad(ScreenManager.Instance);
-        this.current_camera = this.GetCamera("Menu_camera");
-        // intro_done lives on the persistent instance, so after a reload the menu opens on screen
-        // 1 instead of the intro.
-        if (!this.intro_done)
-            this.current_screen = this.GetScreen(0);
+        // Camera and screen are set on the persistent instance, whose intro_done survives a
+        // reload, so after one the menu opens on screen 1 instead of the intro.
+        ScreenManager.Instance.current_camera = this.GetCamera("Menu_camera");
+        if (!ScreenManager.Instance.intro_done)
+            ScreenManager.Instance.current_screen = this.GetScreen(0);
         else
-            this.current_screen = this.GetScreen(1);
-        if ((bool) this.current_screen)
-            this.current_screen.autoScale = true;
+            ScreenManager.Instance.current_screen = this.GetScreen(1);
+        if ((bool) ScreenManager.Instance.current_screen)
+            ScreenManager.Instance.current_screen.autoScale = true;
     }
 
     public virtual void OnApplicationQuit()

@@ -21,9 +21,9 @@ public class TikratorFeetController : MonoBehaviour
 	public virtual void OnTriggerEnter(Collider other)
 	{
 		print("TOUCH ENTER TKR = "+other.tag);
-		// Tag checks are exact strings; BlocMoveable here differs from BlocMovable used elsewhere.
+		// Tag checks are exact strings.
 		if(other.tag.Equals("Wall")
-		|| other.tag.Equals("BlocMoveable")
+		|| other.tag.Equals("BlocMovable")
 		|| other.tag.Equals("Ground")
 	    || other.tag.Equals("Platform")
 		) tikra_ctrls.SetGrounded(1);
@@ -33,7 +33,7 @@ public class TikratorFeetController : MonoBehaviour
 	{
 		print("TOUCH EXIT TKR = "+other.tag);
 		if(other.tag.Equals("Wall")
-		|| other.tag.Equals("BlocMoveable")
+		|| other.tag.Equals("BlocMovable")
 		|| other.tag.Equals("Ground")
 	    || other.tag.Equals("Platform")
 		) tikra_ctrls.SetGrounded(0);

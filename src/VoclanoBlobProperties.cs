@@ -76,6 +76,7 @@ public class VoclanoBlobProperties : MonoBehaviour
 		// One short frame of the idle clip sets its first pose before stopping.
 		yield return new WaitForSeconds(0.01f);
 		animation.Stop();
+		boss_ctrls.SetInAttack(0);
 		boss_ctrls.SetUnReady();
 	}
 	
