@@ -91,11 +91,17 @@ public static class Scenes
 		return screen;
 	}
 
+	/// <summary>Where an object stands on the screen, seen through the main camera.</summary>
+	public static Vector3 Point(GameObject target)
+	{
+		Vector3 view = Camera.main.WorldToViewportPoint(target.transform.position);
+		return new Vector3(view.x * UnityEngine.Screen.width, view.y * UnityEngine.Screen.height, 0);
+	}
+
 	/// <summary>What a click on an object does: the mouse goes down over it for a frame, then up.</summary>
 	public static void Click(GameObject target)
 	{
-		Vector3 view = Camera.main.WorldToViewportPoint(target.transform.position);
-		Vector3 point = new Vector3(view.x * UnityEngine.Screen.width, view.y * UnityEngine.Screen.height, 0);
+		Vector3 point = Point(target);
 		Host.Mouse(point, true);
 		Host.Frame();
 		Host.Mouse(point, false);
@@ -223,7 +229,7 @@ public static class Scenes
 	{
 		GameObject enemy = Prefab(name, tag);
 		Add<CharacterController>(enemy);
-		Box(enemy, 1.4f, 1.4f, 1.4f, true);
+		Box(enemy, 1.4f, 1.4f, 4, true);
 		Clips(enemy, "Tangue@Walk", "Tangue@Run", "Tangue@Static", "Tangue@Attack");
 		Add<EnemyController>(enemy);
 		Add<EnemyProperties>(enemy).type = tag == "Spider" ? EnemyType.SPIDER : tag == "Bird" ? EnemyType.BIRD : EnemyType.HEDGEHOG;

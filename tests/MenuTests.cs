@@ -78,8 +78,9 @@ public class MenuTests
 	public void SoundButtonTogglesSoundAndItsTexture()
 	{
 		Play.Menu();
-		PlaneButton sound = Play.Get<PlaneButton>("Sound_button");
+		PlaneButton sound = Play.Get<PlaneButton>("Sound_button"), quit = Play.Get<PlaneButton>("Quit_button");
 		Assert.Same(sound.textures[1], sound.renderer.material);
+		Assert.Same(quit.textures[0], quit.renderer.material);
 		Play.Click("Sound_button");
 		Host.Run(0.6f);
 		Assert.False(GameManager.GetInstance().IsSoundEnable());
