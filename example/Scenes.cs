@@ -347,13 +347,13 @@ public static class Scenes
 		PlaneIcon tuto = Icon("Tuto_screen", tibul.transform, 0, 1, 12);
 		Icon("Tuto_text", tuto.transform, 0, 0);
 		Icon("Tuto_frame", tuto.transform, 0, 0);
-		GameObject tibule_zone = Obj("Tibule_zone", null, 0, 1, 0);
+		GameObject tibule_zone = Obj("Tibule_zone", null, -2, 1, 0, "Zone");
 		Box(tibule_zone, 2, 4, 4, true);
 		ZoneInstruction tibule_point = Add<ZoneInstruction>(tibule_zone);
 		tibule_point.type_zone = ZoneType.TIBULE_POINT;
 		tibule_point.hologram_type = HologramType.START_LEVEL;
 
-		GameObject end_zone = Obj("End_zone", null, -16, 1, 0);
+		GameObject end_zone = Obj("End_zone", null, -16, 1, 0, "Zone");
 		Box(end_zone, 1, 4, 4, true);
 		Add<ZoneInstruction>(end_zone).type_zone = ZoneType.END_POINT;
 	}
