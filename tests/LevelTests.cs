@@ -6,21 +6,6 @@ public class LevelTests
 {
 	static GameObject Hero { get { return Play.Find("Tikrator"); } }
 
-	static GameObject Zone(string name, float x, ZoneType type, string tag = "Zone")
-	{
-		GameObject zone = Scenes.Obj(name, null, x, 1, 0, tag);
-		Scenes.Box(zone, 1, 4, 4, true);
-		Scenes.Add<ZoneInstruction>(zone).type_zone = type;
-		return zone;
-	}
-
-	static void Walk(float axis, float seconds)
-	{
-		Host.SetAxis("Horizontal", axis);
-		Host.Run(seconds);
-		Host.SetAxis("Horizontal", 0);
-	}
-
 	[Fact]
 	public void SpawnerSendsAnEnemyThatDiesIntoAFriendAndCountsTheKill()
 	{
@@ -87,15 +72,15 @@ public class LevelTests
 			ctrl.SetHomePoint(home);
 			Scenes.Add<EnemyProperties>(runner).action = EnemyAction.MOVE_LEFT;
 
-			GameObject jump = Zone("Jump_bloc", 10, ZoneType.HOME_POINT, "BlocInstruction");
+			GameObject jump = Play.Zone("Jump_bloc", 10, ZoneType.HOME_POINT, "BlocInstruction");
 			BlocInstruction bloc = Scenes.Add<BlocInstruction>(jump);
 			bloc.instruction = Instruction.JUMP;
 			bloc.overide_jump = true;
 			bloc.changeInstructionTo = true;
 			bloc.trigger_count = 0;
 			bloc.change_to = InstructionChangeTo.STOP;
-			Zone("Back_bloc", 6, ZoneType.GO_BACK_ZONE, "BlocInstruction");
-			GameObject none = Zone("None_bloc", 0, ZoneType.HOME_POINT, "BlocInstruction");
+			Play.Zone("Back_bloc", 6, ZoneType.GO_BACK_ZONE, "BlocInstruction");
+			GameObject none = Play.Zone("None_bloc", 0, ZoneType.HOME_POINT, "BlocInstruction");
 			Scenes.Add<BlocInstruction>(none).instruction = Instruction.NONE;
 		});
 		Host.Run(0.5f);
@@ -157,7 +142,7 @@ public class LevelTests
 		Host.Run(0.3f);
 		Assert.True(Play.Find("Fall").transform.position.y < 9.5f);
 		Assert.True(Play.Find("Shake").transform.position != new Vector3(50, 20, 0));
-		Walk(1, 0.5f);
+		Play.Walk(1, 0.5f);
 		float lowest = 9;
 		for (int i = 0; i < 180; i++) { Host.Frame(); lowest = Mathf.Min(lowest, Play.Find("Drop").transform.position.y); }
 		Assert.Equal(10, Play.Find("Fall").transform.position.y);
@@ -180,10 +165,10 @@ public class LevelTests
 		});
 		Host.Run(0.1f);
 		Assert.Equal(RigidbodyConstraints.FreezePosition, Play.Get<Rigidbody>("Crate").constraints & RigidbodyConstraints.FreezePosition);
-		Walk(1, 0.3f);
+		Play.Walk(1, 0.3f);
 		Host.Frame();
 		Assert.Equal(RigidbodyConstraints.FreezePositionZ, Play.Get<Rigidbody>("Crate").constraints & RigidbodyConstraints.FreezePosition);
-		Walk(-1, 0.5f);
+		Play.Walk(-1, 0.5f);
 		Host.Frame();
 		Assert.Equal(RigidbodyConstraints.FreezePosition, Play.Get<Rigidbody>("Crate").constraints & RigidbodyConstraints.FreezePosition);
 	}
@@ -201,7 +186,7 @@ public class LevelTests
 	public void DoorOpensOnlyForTheHeroWithTheKey()
 	{
 		Play.Level(extra: Door);
-		Walk(1, 0.25f);
+		Play.Walk(1, 0.25f);
 		Host.Run(0.3f);
 		Assert.True(Play.Find("Lock").transform.position != new Vector3(-3, 2, 0));
 		Play.Hero.AddKeys();
@@ -224,11 +209,11 @@ public class LevelTests
 			Scenes.Obj("Destination_point", pad.transform, 0, 10, 0);
 			Scenes.Add<PushButtonGame>(pad).target = Scenes.Obj("Gate", null, -8, 5, 0);
 		});
-		Walk(1, 0.3f);
+		Play.Walk(1, 0.3f);
 		Host.Run(4);
 		Assert.Equal(-0.2f, Play.Find("Bouton").transform.position.y, 2);
 		Play.Near(new Vector3(-3, 10.5f, 0), Play.Find("Gate").transform.position);
-		Walk(-1, 0.5f);
+		Play.Walk(-1, 0.5f);
 		Host.Run(4);
 		Assert.Equal(0.8f, Play.Find("Bouton").transform.position.y, 2);
 		Play.Near(new Vector3(-8, 5, 0), Play.Find("Gate").transform.position);
@@ -239,13 +224,13 @@ public class LevelTests
 	{
 		Play.Level(extra: () =>
 		{
-			Zone("Action_point", -2, ZoneType.ACTION_POINT);
+			Play.Zone("Action_point", -2, ZoneType.ACTION_POINT);
 			GameObject wall = Scenes.Obj("Lava_wall", null, 10, -4, 0);
 			Scenes.Box(wall, 40, 2, 4, true);
 			Scenes.Add<DeadWall>(wall);
 			Scenes.Obj("Sky", null, 0, 0, 100, "Background_sky");
 		});
-		Walk(1, 0.35f);
+		Play.Walk(1, 0.35f);
 		CameraGameScreen screens = Play.One<CameraGameScreen>();
 		Assert.Same(screens.sound_list[1], screens.GetComponent<AudioSource>().clip);
 		Host.Run(1.2f);
@@ -259,7 +244,7 @@ public class LevelTests
 		Assert.Equal(-4, wall.transform.position.y);
 		Assert.Equal(100, Play.Find("Sky").transform.position.z);
 
-		Walk(1, 2.2f);
+		Play.Walk(1, 2.2f);
 		float stopped = wall.transform.position.y;
 		wall.DoAction();
 		Host.Run(0.5f);
@@ -271,10 +256,10 @@ public class LevelTests
 	{
 		Play.Level(extra: () =>
 		{
-			GameObject check = Zone("Check", -4, ZoneType.CHECK_POINT);
+			GameObject check = Play.Zone("Check", -4, ZoneType.CHECK_POINT);
 			Scenes.Obj("Flag", check.transform, 0, 2, 0).transform.rotation = Quaternion.Euler(0, 0, 90);
 		});
-		Walk(1, 0.8f);
+		Play.Walk(1, 0.8f);
 		Host.Run(1.5f);
 		Play.Near(Vector3.up, Play.Find("Flag").transform.up);
 		TikratorProperties props = Play.Hero;
@@ -288,14 +273,14 @@ public class LevelTests
 	{
 		Play.Level(extra: () =>
 		{
-			Zone("No_return", 3, ZoneType.NO_RETURN);
-			Zone("Go_back", 6, ZoneType.GO_BACK_ZONE);
-			Zone("Off", 20, ZoneType.NONE);
+			Play.Zone("No_return", 3, ZoneType.NO_RETURN);
+			Play.Zone("Go_back", 6, ZoneType.GO_BACK_ZONE);
+			Play.Zone("Off", 20, ZoneType.NONE);
 		});
 		Assert.Null(Play.Find("Off"));
-		Walk(-1, 1);
+		Play.Walk(-1, 1);
 		Assert.InRange(Hero.transform.position.x, 4.9f, 5.1f);
-		Walk(1, 1);
+		Play.Walk(1, 1);
 		Assert.InRange(Hero.transform.position.x, 3.9f, 4.1f);
 	}
 
@@ -303,13 +288,13 @@ public class LevelTests
 	public void TibulePointBringsTibulWithTheTutorialUntilTheHeroLeaves()
 	{
 		Play.Level();
-		Walk(1, 0.2f);
+		Play.Walk(1, 0.2f);
 		Host.Run(1.6f);
 		Play.Near(new Vector3(-6, 1, 0), Play.Find("Tibul").transform.position);
 		Assert.True(Play.One<TibulController>().IsReady());
 		PlaneIcon text = Play.Get<PlaneIcon>("Tuto_text");
 		Assert.Same(text.textures[1], text.renderer.material);
-		Walk(1, 0.3f);
+		Play.Walk(1, 0.3f);
 		Host.Run(1.6f);
 		Play.Near(new Vector3(10, 4, 0), Play.Find("Tibul").transform.position);
 		Assert.Null(Play.Find("Tuto_text"));

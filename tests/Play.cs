@@ -53,6 +53,22 @@ static class Play
 		Assert.True(Vector3.Distance(expected, actual) <= tolerance, "expected " + expected + ", got " + actual);
 	}
 
+	public static GameObject Zone(string name, float x, ZoneType type, string tag = "Zone")
+	{
+		GameObject zone = Scenes.Obj(name, null, x, 1, 0, tag);
+		Scenes.Box(zone, 1, 4, 4, true);
+		Scenes.Add<ZoneInstruction>(zone).type_zone = type;
+		return zone;
+	}
+
+	/// <summary>Holds the horizontal axis for the given seconds, then lets go.</summary>
+	public static void Walk(float axis, float seconds)
+	{
+		Host.SetAxis("Horizontal", axis);
+		Host.Run(seconds);
+		Host.SetAxis("Horizontal", 0);
+	}
+
 	public static GameObject Find(string name) { return GameObject.Find(name); }
 	public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 	public static T One<T>() where T : UnityEngine.Object { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
