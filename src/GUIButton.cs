@@ -27,8 +27,11 @@ public class GUIButton : MonoBehaviour
 		GetButtonDown ();
 		GetButtonUp() ;
 
-		// The state flips only when a touch has begun on this button.
+		// The state flips only when a touch has begun on this button. The press is used up here,
+		// since FixedUpdate, which clears it otherwise, does not run while time is stopped.
 		if (button_pressed)
+		{
+		button_pressed = false;
 		switch (type)
 		{
 			case GUIButtonType.PAUSE:
@@ -44,6 +47,7 @@ public class GUIButton : MonoBehaviour
 					is_paused = true; 
 					break; 
 				}
+		}
 		}
 	}
 
