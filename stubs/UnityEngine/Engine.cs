@@ -13,7 +13,7 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float timeScale = 1;
-		public static int frameCount { get; internal set; }
+		internal static int frameCount;
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }

@@ -110,7 +110,6 @@ namespace UnityEngine
 			return c;
 		}
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-		public void StopAllCoroutines() { coroutines.Clear(); }
 
 		internal override void ResetForCopy() { awoken = false; started = false; coroutines = new List<Coroutine>(); }
 	}
@@ -135,7 +134,7 @@ namespace UnityEngine
 		public Transform transform { get { return (Transform)components[0]; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active_self; } }
-		public bool activeInHierarchy
+		internal bool activeInHierarchy
 		{
 			get { return active_self && !is_prefab && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
@@ -183,7 +182,7 @@ namespace UnityEngine
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.Objects().Where(g => g.tag == tag).ToArray(); }
 	}
 
-	public sealed class Transform : Component, IEnumerable
+	public sealed class Transform : Component
 	{
 		Transform parent_transform;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -203,10 +202,9 @@ namespace UnityEngine
 				position = p; rotation = r;
 			}
 		}
-		public Transform root { get { return parent_transform == null ? this : parent_transform.root; } }
+		internal Transform root { get { return parent_transform == null ? this : parent_transform.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		internal IEnumerable<Transform> SelfAndDescendants()
 		{
@@ -226,9 +224,8 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform Find(string path) { return FindChild(path); }
 
-		public Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get { return parent_transform == null ? localScale : Vector3.Scale(parent_transform.lossyScale, localScale); }
 		}

@@ -88,7 +88,6 @@ namespace UnityEngine
 	{
 		public Vector3 velocity = Vector3.zero;
 		public bool isKinematic;
-		public bool useGravity = true;
 		public RigidbodyConstraints constraints = RigidbodyConstraints.None;
 	}
 
@@ -112,12 +111,7 @@ namespace UnityEngine
 		internal static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 		const float skin = 1e-4f;
 
-		public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore)
-		{
-			if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); }
-			else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
-		}
+		public static void IgnoreCollision(Collider a, Collider b) { ignored.Add((a, b)); ignored.Add((b, a)); }
 		internal static bool Ignored(Collider a, Collider b) { return ignored.Contains((a, b)); }
 
 		internal static IEnumerable<Collider> All() { return Host.Find(typeof(Collider)).Cast<Collider>().Where(c => c.Live); }
@@ -208,7 +202,7 @@ namespace UnityEngine
 			{
 				Collider own = body.gameObject.collider;
 				if (body.isKinematic || body.destroyed) continue;
-				if (body.useGravity) body.velocity += gravity * dt;
+				body.velocity += gravity * dt;
 				int frozen = (int)body.constraints;
 				for (int i = 0; i < 3; i++)
 					if ((frozen & (2 << i)) != 0) { Vector3 v = body.velocity; v[i] = 0; body.velocity = v; }

@@ -73,7 +73,7 @@ namespace UnityEngine
 
 		public Vector2 GetTextureOffset(string property) { return offsets.TryGetValue(property, out Vector2 v) ? v : Vector2.zero; }
 		public void SetTextureOffset(string property, Vector2 offset) { offsets[property] = offset; }
-		public Vector2 GetTextureScale(string property) { return scales.TryGetValue(property, out Vector2 v) ? v : new Vector2(1, 1); }
+		internal Vector2 GetTextureScale(string property) { return scales.TryGetValue(property, out Vector2 v) ? v : new Vector2(1, 1); }
 		public void SetTextureScale(string property, Vector2 scale) { scales[property] = scale; }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
 		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
@@ -124,9 +124,8 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1;
 		public bool mute, loop;
-		public bool isPlaying { get; private set; }
+		internal bool isPlaying;
 		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
 
 		/// <summary>Makes a short-lived object holding a source with the clip, as the engine does.</summary>
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
