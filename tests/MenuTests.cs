@@ -38,8 +38,10 @@ public class MenuTests
 		Play.Click("Play_button");
 		Host.Run(0.3f);
 		Assert.True(Screen("Start_screen").IsShowing());
+		Assert.NotEqual(new Vector3(1, 1, 1), Play.Find("Play_button").transform.localScale);
 		Host.Run(4);
 		Assert.True(Screen("World_screen").IsShowing());
+		Assert.Equal(new Vector3(1, 1, 1), Play.Find("Play_button").transform.localScale);
 		Play.Near(new Vector3(30, 0, -10), Play.Find("Start_screen").transform.position);
 	}
 
