@@ -98,15 +98,7 @@ public class HeroTests
 	[Fact]
 	public void MovingPlatformCarriesTheHero()
 	{
-		Play.Level(extra: () =>
-		{
-			Play.Find("Start_point").transform.position = new Vector3(40, 3.01f, 0);
-			GameObject lift = Scenes.Obj("Lift", null, 40, 1.5f, 0, "Platform");
-			Scenes.Box(lift, 6, 1, 4, false);
-			ItemAction action = Scenes.Add<ItemAction>(lift);
-			action.movement = MovementType.HORIZONTAL;
-			action.move_range = 4;
-		});
+		Play.Level(extra: () => Play.Platform("Lift", 6, MovementType.HORIZONTAL).move_range = 4);
 		Host.Run(0.3f);
 		Transform lift = Play.Find("Lift").transform;
 		float offset = Hero.transform.position.x - lift.position.x, from = lift.position.x;

@@ -131,12 +131,7 @@ public class LevelTests
 			Scenes.Add<Rigidbody>(fall).isKinematic = true;
 			Scenes.Add<ItemAction>(fall).movement = MovementType.FALL;
 			Scenes.Add<ItemAction>(Scenes.Obj("Shake", null, 50, 20, 0)).movement = MovementType.SHAKE;
-			Play.Find("Start_point").transform.position = new Vector3(40, 3.01f, 0);
-			GameObject drop = Scenes.Obj("Drop", null, 40, 1.5f, 0, "Platform");
-			Scenes.Box(drop, 4, 1, 4, false);
-			ItemAction push = Scenes.Add<ItemAction>(drop);
-			push.movement = MovementType.PUSH;
-			push.height_fall = 3;
+			Play.Platform("Drop", 4, MovementType.PUSH).height_fall = 3;
 		});
 		Play.Get<ItemAction>("Fall").DoMovement();
 		Host.Run(0.3f);

@@ -99,24 +99,26 @@ public class PauseAndGuiTests
 		Assert.Equal(24.6f, gui.pixelInset.height, 3);
 	}
 
+	static void TouchFor(TouchPhase phase, float x, float y)
+	{
+		Host.Touches(new Touch { phase = phase, position = new Vector2(x, y) });
+		Host.Frame();
+	}
+
 	[Fact]
 	public void GuiPauseButtonFlipsOnlyWhenATouchBeginsOnIt()
 	{
 		Play.Scene(() => Scenes.Add<GUIButton>(Scenes.Obj("Gui_pause", null, 0, 0, 0)).GetComponent<GUITexture>().pixelInset = new Rect(0, 0, 100, 100));
 		Host.Frame();
 		Assert.Equal(1, Time.timeScale);
-		Host.Touches(new Touch { phase = TouchPhase.Began, position = new Vector2(50, 50) });
+		TouchFor(TouchPhase.Began, 50, 50);
+		Assert.Equal(0, Time.timeScale);
+		TouchFor(TouchPhase.Stationary, 50, 50);
 		Host.Frame();
 		Assert.Equal(0, Time.timeScale);
-		Host.Touches(new Touch { phase = TouchPhase.Stationary, position = new Vector2(50, 50) });
-		Host.Frame();
-		Host.Frame();
+		TouchFor(TouchPhase.Began, 500, 500);
 		Assert.Equal(0, Time.timeScale);
-		Host.Touches(new Touch { phase = TouchPhase.Began, position = new Vector2(500, 500) });
-		Host.Frame();
-		Assert.Equal(0, Time.timeScale);
-		Host.Touches(new Touch { phase = TouchPhase.Began, position = new Vector2(50, 50) });
-		Host.Frame();
+		TouchFor(TouchPhase.Began, 50, 50);
 		Assert.Equal(1, Time.timeScale);
 	}
 
@@ -140,8 +142,7 @@ public class PauseAndGuiTests
 		Host.Frame();
 		Assert.Equal("Fire : NormalBall", Play.Get<GUIText>("Fire_text").text);
 		Play.Hero.AddFireBall();
-		Host.Touches(new Touch { phase = TouchPhase.Ended, position = new Vector2(50, 60) });
-		Host.Frame();
+		TouchFor(TouchPhase.Ended, 50, 60);
 		Assert.Equal("Fire : BigBall", Play.Get<GUIText>("Fire_text").text);
 		Assert.Equal("Touch X=50 Y=60", Play.Get<GUIText>("Touch_text").text);
 

@@ -61,6 +61,17 @@ static class Play
 		return zone;
 	}
 
+	/// <summary>Puts the hero's start on a platform with the given movement, away from the level's own things.</summary>
+	public static ItemAction Platform(string name, float width, MovementType movement)
+	{
+		Find("Start_point").transform.position = new Vector3(40, 3.01f, 0);
+		GameObject platform = Scenes.Obj(name, null, 40, 1.5f, 0, "Platform");
+		Scenes.Box(platform, width, 1, 4, false);
+		ItemAction action = Scenes.Add<ItemAction>(platform);
+		action.movement = movement;
+		return action;
+	}
+
 	/// <summary>Holds the horizontal axis for the given seconds, then lets go.</summary>
 	public static void Walk(float axis, float seconds)
 	{

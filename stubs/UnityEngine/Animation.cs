@@ -42,7 +42,6 @@ namespace UnityEngine
 		internal AnimationState(AnimationClip clip) { this.clip = clip; wrapMode = clip.wrapMode; }
 		public string name { get { return clip.name; } }
 		public float length { get { return clip.length; } }
-		public bool enabled { get { return playing; } }
 		public void AddMixingTransform(Transform mix) { mixing.Add(mix); }
 	}
 

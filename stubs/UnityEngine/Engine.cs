@@ -109,7 +109,6 @@ namespace UnityEngine
 	public sealed class WaitForSeconds : YieldInstruction
 	{
 		internal readonly float seconds;
-		internal float until = float.NaN;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 

@@ -177,7 +177,7 @@ namespace UnityEngine
 		}
 
 		// ----- coroutines
-		internal static void Step(Coroutine c, bool end_of_frame)
+		internal static void Step(Coroutine c)
 		{
 			while (c.stack.Count > 0)
 			{
@@ -208,7 +208,7 @@ namespace UnityEngine
 						: c.waiting is WaitForSeconds ? Time.time >= c.until
 						: c.waiting is Coroutine other ? other.done
 						: Time.frameCount > c.resume_frame;
-					if (ready) Step(c, end_of_frame);
+					if (ready) Step(c);
 				}
 		}
 

@@ -106,7 +106,7 @@ namespace UnityEngine
 		{
 			Coroutine c = new Coroutine(this, routine);
 			coroutines.Add(c);
-			Host.Step(c, false);
+			Host.Step(c);
 			return c;
 		}
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
