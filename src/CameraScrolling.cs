@@ -44,6 +44,7 @@ public class CameraScrolling : MonoBehaviour
   
   public virtual void Update () 
   {
+    RescaleWindow();
   }
 
   // resize camera on window

@@ -68,8 +68,6 @@ public class PlaneButton : MonoBehaviour
 				enumeratedButtons = true;
 			}
 			
-			touches = Input.touchCount;
-			
 			// Taps only add up while the window is still open; once it runs out the count resets.
 			if(tapTimeWindow > 0) tapTimeWindow -= Time.deltaTime;
 			else tapCount = 0;
@@ -229,6 +227,7 @@ public class PlaneButton : MonoBehaviour
 	private bool GetFingerPressed ()
 	{
 		bool action = false;
+		touches = Input.touchCount;
 		
 		if(touches > 0)
 		{

@@ -71,6 +71,15 @@ public class HeroTests
 		Host.Frame();
 		Assert.Equal(1, Play.One<PlaneCrossPad>().GetY());
 		Host.Mouse(Vector3.zero, false);
+		Vector3 left = Scenes.Point(Play.Find("Left_button"));
+		Host.Touches(new Touch { position = new Vector2(left.x, left.y), phase = TouchPhase.Stationary });
+		Host.Run(0.2f);
+		Host.Touches();
+		Host.Frame();
+		float stopped = Hero.transform.position.x;
+		Host.Run(0.2f);
+		Assert.Empty(Host.Errors);
+		Assert.Equal(stopped, Hero.transform.position.x, 2);
 		Play.Click("Jump_button");
 		Host.Run(0.3f);
 		Assert.True(Hero.transform.position.y > 3);

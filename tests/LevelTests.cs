@@ -309,11 +309,11 @@ public class LevelTests
 
 		CameraScrolling scrolling = Play.One<CameraScrolling>();
 		Host.SetScreen(1280, 1024);
-		scrolling.RescaleWindow();
+		Host.Frame();
 		Assert.Equal(0.703f, scrolling.camera.rect.height, 3);
 		Assert.Equal(0.148f, scrolling.camera.rect.y, 3);
 		Host.SetScreen(2560, 1080);
-		scrolling.RescaleWindow();
+		Host.Frame();
 		Assert.Equal(0.75f, scrolling.camera.rect.width, 3);
 
 		CameraGameScreen screens = Play.One<CameraGameScreen>();
