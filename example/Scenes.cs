@@ -122,8 +122,9 @@ public static class Scenes
 		GameObject cam = Obj("Menu_camera", null, 0, 0, 0, "MainCamera");
 		cam.transform.rotation = Quaternion.Euler(0, 180, 0);
 		Add<Camera>(cam).farClipPlane = 20;
-		Add<GameManager>(Obj("GameManager", null, 0, 0, 0));
-		Add<FullGameUnlocker>(Obj("FullGameUnlocker", null, 0, 0, 0));
+		GameObject manager = Obj("GameManager", null, 0, 0, 0);
+		Add<GameManager>(manager);
+		Add<FullGameUnlocker>(manager);
 		Add<ScreenManager>(Obj("ScreenManager", null, 0, 0, 0));
 
 		ScreenStandard intro = MenuScreen("Intro_screen", ScreenType.NONE, 0, 30);

@@ -145,22 +145,26 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void QuitSavesPreferencesClearsTheStoreAndQuits()
+	public void QuitAfterALevelSavesPreferencesClearsTheKeptStoreAndQuits()
 	{
 		string file = Path.GetTempFileName();
-		Play.Menu();
+		Play.Level();
+		ScreenManager.GetInstance().SwitchToScene("Main_menu", 1, true);
+		Host.Run(4);
 		Host.SetPrefsFile(file);
 		PlayerPrefs.SetInt("W_1_L_2_lock", 1);
 		Play.Click("Payement_button");
 		Host.Run(4);
 		Play.Click("Buy_button");
-		Assert.Equal(1, GameManager.GetInstance().GetFGU().GetPendingTransactions());
+		FullGameUnlocker store = GameManager.GetInstance().GetFGU();
+		Assert.True(store != null);
+		Assert.Equal(1, store.GetPendingTransactions());
 		ScreenManager.GetInstance().SwitchToScreen(1);
 		Host.Run(4);
 		Play.Click("Quit_button");
 		Host.Run(0.6f);
 		Assert.True(Host.QuitCalled);
-		Assert.Equal(0, Play.One<FullGameUnlocker>().GetPendingTransactions());
+		Assert.Equal(0, store.GetPendingTransactions());
 		Assert.Contains("W_1_L_2_lock=1", File.ReadAllText(file));
 	}
 }
