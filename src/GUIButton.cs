@@ -29,9 +29,9 @@ public class GUIButton : MonoBehaviour
 
 		// The state flips only when a touch has begun on this button. The press is used up here,
 		// since FixedUpdate, which clears it otherwise, does not run while time is stopped.
-		if (button_pressed)
-		{
+		if (!button_pressed) return;
 		button_pressed = false;
+
 		switch (type)
 		{
 			case GUIButtonType.PAUSE:
@@ -48,13 +48,12 @@ public class GUIButton : MonoBehaviour
 					break; 
 				}
 		}
-		}
 	}
 
 
 	/// <summary>
-	/// The flags are cleared on the next physics step, so a touch reads as pressed or released only
-	/// from the Update that saw it until then.
+	/// The flags are cleared on the next physics step. Update already uses up a press, so only a
+	/// release reads as such from the Update that saw it until then.
 	/// </summary>
 	public void FixedUpdate()
 	{
