@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
 	public sealed class AnimationEvent
@@ -37,12 +37,11 @@ namespace UnityEngine
 		public float time;
 		internal bool playing;
 		internal float fade_out = -1;
-		internal readonly List<Transform> mixing = new List<Transform>();
 
 		internal AnimationState(AnimationClip clip) { this.clip = clip; wrapMode = clip.wrapMode; }
 		public string name { get { return clip.name; } }
 		public float length { get { return clip.length; } }
-		public void AddMixingTransform(Transform mix) { mixing.Add(mix); }
+		public void AddMixingTransform(Transform mix) { }
 	}
 
 	public class Animation : Behaviour
@@ -101,7 +100,6 @@ namespace UnityEngine
 		}
 
 		public void Stop() { foreach (AnimationState s in states) s.playing = false; queue.Clear(); }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.playing = false; }
 
 		internal void Advance(float dt)
 		{

@@ -16,7 +16,7 @@ namespace UnityEngine
 		internal static int frameCount;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Stationary, Ended }
 
 	public struct Touch
 	{
@@ -78,7 +78,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ThreadPriority { Low, BelowNormal, Normal, High }
+	public enum ThreadPriority { Normal, High }
 
 	public static class Application
 	{
@@ -96,7 +96,7 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) { Host.Log?.WriteLine(message); }
+		public static void Log(object message) { }
 	}
 
 	public static class Profiler

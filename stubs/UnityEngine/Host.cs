@@ -5,7 +5,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -22,8 +21,6 @@ namespace UnityEngine
 		static bool building;
 
 		internal static readonly List<(Color color, Vector3 center, float radius)> wire_spheres = new List<(Color, Vector3, float)>();
-		/// <summary>Where print and Debug.Log go; nowhere when null.</summary>
-		public static TextWriter Log;
 		/// <summary>Exceptions thrown by scripts; the engine logs them and goes on.</summary>
 		public static readonly List<Exception> Errors = new List<Exception>();
 		public static bool QuitCalled { get; private set; }
@@ -268,23 +265,17 @@ namespace UnityEngine
 		/// Deep copy of an object with its children and components; references inside the copied
 		/// hierarchy point at the copies.
 		/// </summary>
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
 		{
 			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-			if (!(original is GameObject) && !(original is Component))
-			{
-				Object flat = (Object)Copy(original);
-				flat.NewId();
-				return flat;
-			}
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<object, object> map = new Dictionary<object, object>();
 			GameObject copy = CopyTree(source, null, map);
 			copy.name = source.name + "(Clone)";
 			foreach (object made in map.Values.ToList())
 				if (made is Component part && !(part is Transform)) Remap(part, part.GetType(), map);
-			if (position.HasValue) copy.transform.position = position.Value;
-			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			Wake(copy);
 			return (Object)map[original];
 		}
@@ -376,11 +367,7 @@ namespace UnityEngine
 			return m;
 		}
 
-		static void Error(Exception e)
-		{
-			Errors.Add(e);
-			Log?.WriteLine(e);
-		}
+		static void Error(Exception e) { Errors.Add(e); }
 
 		internal static void Quit()
 		{

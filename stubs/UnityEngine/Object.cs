@@ -55,7 +55,6 @@ namespace UnityEngine
 			return (Object[])typed;
 		}
 
-		public static Object Instantiate(Object original) { return Host.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Clone(original, position, rotation); }
 	}
 
@@ -75,7 +74,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
-		public void SendMessage(string method_name, object value = null) { owner.SendMessage(method_name, value); }
 
 		/// <summary>What a copy made by Instantiate must not share with its original.</summary>
 		internal virtual void ResetForCopy() { }
@@ -122,7 +120,6 @@ namespace UnityEngine
 		internal bool is_prefab;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -203,7 +200,6 @@ namespace UnityEngine
 			}
 		}
 		internal Transform root { get { return parent_transform == null ? this : parent_transform.root; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
 		internal IEnumerable<Transform> SelfAndDescendants()

@@ -80,8 +80,8 @@ namespace UnityEngine
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16,
-		FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		None = 0, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationZ = 64, FreezePosition = 14,
+		FreezeRotation = 112
 	}
 
 	public class Rigidbody : Component
@@ -102,7 +102,6 @@ namespace UnityEngine
 		public Collider collider;
 		public Vector3 point;
 		public float distance;
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics

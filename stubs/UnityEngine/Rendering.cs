@@ -53,7 +53,6 @@ namespace UnityEngine
 	public class Texture : Object
 	{
 		public int width, height;
-		public Texture() : this(64, 64) { }
 		public Texture(int width, int height) { this.width = width; this.height = height; }
 	}
 
@@ -124,8 +123,7 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1;
 		public bool mute, loop;
-		internal bool isPlaying;
-		public void Play() { isPlaying = clip != null; }
+		public void Play() { }
 
 		/// <summary>Makes a short-lived object holding a source with the clip, as the engine does.</summary>
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
