@@ -32,9 +32,7 @@ public class CameraFadeInOut : MonoBehaviour
 	
 		GUI.color = color;
 		
-		// The texture is only drawn in fade-in mode, so FadeOut changes GUI colour but draws
-		// nothing here.
-		if(blackScreen && fadeIn)
+		if(blackScreen)
 			GUI.DrawTexture(new Rect(0,0, Screen.width, Screen.height), blackScreen);
   }
   

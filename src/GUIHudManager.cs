@@ -24,7 +24,7 @@ public class GUIHudManager : MonoBehaviour
 	{
 		// Every HUD slot is optional, and unassigned slots are skipped.
 		if (health_bar)
-			((GUILifeBar)health_bar.GetComponent(typeof(GUILifeBar))).SetIndex( (int)tikra_props.GetHealth() );
+			((GUILifeBar)health_bar.GetComponent(typeof(GUILifeBar))).SetIndex( tikra_props.GetHealth() );
 		if (lives)
 			((GUICounter)lives.GetComponent(typeof(GUICounter))).SetIndex( tikra_props.lives );
 		if (coin_digit_1)

@@ -53,7 +53,7 @@ public class GUILifeBar : MonoBehaviour
 	}
 
 
-	public void SetIndex (int new_value)
+	public void SetIndex (float new_value)
 	{
 		index = new_value; 
 	}

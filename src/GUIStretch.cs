@@ -70,10 +70,9 @@ public class GUIStretch : MonoBehaviour {
 		int texture_height = gui.texture.height;
 		int texture_width = gui.texture.width;
 		
-		// Integer division: a 1920x1080 screen gives 1, so aspect ratios are compared as whole
-		// numbers only.
-		int ratio_screen = SW / SH;
-		int ratio_image = texture_width / texture_height;
+		// Aspect ratios as fractions, so an image taller than it is wide keeps a width.
+		float ratio_screen = (float)SW / SH;
+		float ratio_image = (float)texture_width / texture_height;
 		
 		int result_height = 0;
 		int result_w = 0;
@@ -82,10 +81,10 @@ public class GUIStretch : MonoBehaviour {
 		// instead.
 		if(ratio_image <= ratio_screen) { //Then wont be cut off - keep height
 			result_height = SH;
-			result_w = SH * ratio_image; //calculate result width
+			result_w = (int)(SH * ratio_image); //calculate result width
 		} else { //Then will be cut off, so keep width !
 			result_w = SW;
-			result_height = result_w / ratio_image; //calculate result height
+			result_height = (int)(result_w / ratio_image); //calculate result height
 		}
 		
 		// Centres the result horizontally, e.g. SW 1920 and width 1080 give x 420.

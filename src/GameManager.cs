@@ -49,9 +49,9 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public virtual void OnApplicationQuit () {
-		// Cancels every quit request; leaving goes through QuitApplication, which saves
-		// preferences first.
-		Application.CancelQuit ();
+		// Cancels every other quit request; leaving goes through QuitApplication, which saves
+		// preferences first and clears Instance so its own quit goes through.
+		if(Instance != null) Application.CancelQuit ();
 	}
 	
 	public virtual void QuitApplication() {

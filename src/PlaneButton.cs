@@ -74,7 +74,7 @@ public class PlaneButton : MonoBehaviour
 			
 			if(GetMousePressed() || GetFingerPressed()) StartCoroutine(DoAction());
 			
-			if(this.textures.Length > 0) this.renderer.material = textures[index];
+			if(this.textures.Length > index) this.renderer.material = textures[index];
 			
 			// The SOUND button picks texture 1 when sound is on and texture 0 when it is off.
 			if(type.Equals(PlaneButtonType.SOUND))

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Five heart icons showing health in half-heart steps. Each icon's index is 0 = empty, 1 = half, 2
-/// = full. Hearts 4 and 5 (slots 3 and 4) appear only when GetHearts reports that count.
+/// = full. Hearts 4 and 5 (slots 3 and 4) appear once GetHearts reaches 3 and 4.
 /// </summary>
 [System.Serializable]
 [AddComponentMenu("TKR_GAME/Scripts/Plane/Health Bar")]
@@ -21,9 +21,9 @@ public class PlaneHealthBar : MonoBehaviour
     {
         this.tikra_props = (TikratorProperties) UnityEngine.Object.FindObjectOfType(typeof(TikratorProperties)) as TikratorProperties;
         // heart_icons must hold at least 5 entries, because slots 3 and 4 are used directly.
-        if (this.tikra_props.GetHearts() != 3)
+        if (this.tikra_props.GetHearts() < 3)
             this.heart_icons[3].gameObject.renderer.enabled = false;
-        if (this.tikra_props.GetHearts() != 4)
+        if (this.tikra_props.GetHearts() < 4)
             this.heart_icons[4].gameObject.renderer.enabled = false;
     }
 

@@ -40,9 +40,9 @@ public class ScreenIntro : MonoBehaviour
             this.RemoveIntro(1.5f);
         else
             this.ShowCells();
-        // Once the intro is marked done, this object deactivates itself, so later scene loads skip
-        // it.
-        if (this.SM.IsIntroDone())
+        // Once the intro is marked done and has slid away, this object deactivates itself, so later
+        // scene loads skip it.
+        if (this.SM.IsIntroDone() && !(bool) this.GetComponent(typeof(iTween)))
             this.gameObject.SetActive(false);
     }
 

@@ -61,9 +61,9 @@ public class ScreenManager : MonoBehaviour
     {
         if ((bool) this.current_camera)
             this.current_camera.enabled = true;
-        // A jump requested by SwitchToScene runs on the first Update after the load, once the new
-        // scene's screens can be found by tag.
-        if (this.jump_screen)
+        // A jump requested by SwitchToScene waits until the target screen can be found by tag, so
+        // one that goes through Loading_scene runs once the level itself is loaded.
+        if (this.jump_screen && (bool) this.GetScreen(this.screen_target))
         {
             this.SwitchToScreen(this.screen_target);
             this.jump_screen = false;

@@ -99,7 +99,10 @@ public class ScreenOptions : MonoBehaviour {
 	public virtual void Update(){
 		if(GM){
 			if(GM.IsFullVersion())
+			{
 				version.gameObject.SetActive(false);
+				paiement.gameObject.SetActive(false);
+			}
 			else
 			{
 				version.gameObject.SetActive(true);

@@ -78,9 +78,9 @@ public class ScreenStandard : MonoBehaviour {
 		float target_height = target_width / Screen.width * Screen.height;
 		
 		float target_distance = target_height;
-        target_distance /= 2 * Mathf.Tan(0.5f * Camera.main.fieldOfView * Mathf.Deg2Rad);
-		Vector3 pos = Camera.main.transform.position;
-		pos.z = target_distance;
+        target_distance /= 2 * Mathf.Tan(0.5f * main_cam.fieldOfView * Mathf.Deg2Rad);
+		Vector3 pos = main_cam.transform.position;
+		pos.z -= target_distance;
 		this.transform.position = pos;
 	}
 	

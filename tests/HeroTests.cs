@@ -314,6 +314,12 @@ public class HeroTests
 		props.StartCoroutine(props.AddDamage(0.5f));
 		Host.Frame();
 		Assert.Same(hearts[2].textures[1], hearts[2].renderer.material);
+
+		Play.Level(extra: () => PlayerPrefs.SetInt("TKR_HEARTS", 4));
+		hearts = Play.One<PlaneHealthBar>().heart_icons;
+		Assert.True(hearts[3].renderer.enabled);
+		Assert.True(hearts[4].renderer.enabled);
+		Assert.Same(hearts[3].textures[2], hearts[3].renderer.material);
 	}
 
 	[Fact]

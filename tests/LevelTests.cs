@@ -324,5 +324,9 @@ public class LevelTests
 		Host.Run(1);
 		Assert.Equal(new Vector3(0, 500, 0), screens.screen_camera.transform.position);
 		Assert.InRange(GUI.color.a, -0.05f, 0.01f);
+		CameraFadeInOut fader = Play.One<CameraFadeInOut>();
+		fader.FadeOut();
+		Host.Run(1);
+		Assert.Contains(fader.blackScreen, Host.Drawn);
 	}
 }

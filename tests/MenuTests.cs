@@ -92,6 +92,14 @@ public class MenuTests
 		Host.Run(0.6f);
 		Assert.False(AudioListener.pause);
 		Assert.Same(sound.textures[1], sound.renderer.material);
+
+		PlaneButton bare = Scenes.Button("Bare_sound_button", null, 0, -3, PlaneButtonType.SOUND);
+		bare.textures = new Material[0];
+		bare.renderer.material = Scenes.Mats(1)[0];
+		bare.auto_scale = true;
+		Host.Run(0.1f);
+		Assert.Empty(Host.Errors);
+		Assert.Equal(0.256f, bare.transform.localScale.x, 3);
 	}
 
 	[Fact]

@@ -86,6 +86,9 @@ public class PauseAndGuiTests
 		Assert.Same(Play.Get<GUICounter>("Gui_lives").number_table[3], Play.Get<GUITexture>("Gui_lives").texture);
 		Assert.Same(Play.Get<GUILifeBar>("Gui_health").health_state[6], Play.Get<GUITexture>("Gui_health").texture);
 		Assert.Same(Play.Get<GUICounter>("Gui_coin").number_table[1], Play.Get<GUITexture>("Gui_coin").texture);
+		Play.Hero.StartCoroutine(Play.Hero.AddDamage(0.5f));
+		Host.Frame();
+		Assert.Same(Play.Get<GUILifeBar>("Gui_health").health_state[5], Play.Get<GUITexture>("Gui_health").texture);
 
 		GUITexture gui = Play.Get<GUITexture>("Gui_stretch");
 		Assert.Equal(new Rect(522, 212, 100, 50), gui.pixelInset);
@@ -93,6 +96,9 @@ public class PauseAndGuiTests
 		GUIStretch stretch = gui.GetComponent<GUIStretch>();
 		stretch.AuoScale();
 		Assert.Equal(new Rect(0, 0, 1024, 512), gui.pixelInset);
+		gui.texture = new Texture2D(128, 256);
+		stretch.AuoScale();
+		Assert.Equal(new Rect(320, 0, 384, 768), gui.pixelInset);
 		Host.Frame();
 		stretch.GetElementScreenRect();
 		Assert.Equal(55.6f, gui.pixelInset.width, 3);

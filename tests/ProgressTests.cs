@@ -51,6 +51,11 @@ public class ProgressTests
 		Assert.Same(screens.sound_list[0], screens.GetComponent<AudioSource>().clip);
 		PlaneCounter total_units = Play.Get<PlaneCounter>("Digit_6");
 		Assert.Same(total_units.number_table[3], total_units.renderer.material.mainTexture);
+
+		Host.AddScene("TK_M1_Lvl4", () => { Scenes.Level(); Scenes.MenuScreen("Story_screen", ScreenType.STORY, 0, 60); });
+		ScreenManager.GetInstance().SwitchToScene("TK_M1_Lvl4", (int)ScreenType.STORY, true);
+		Host.Run(4);
+		Assert.True(Play.Get<ScreenStandard>("Story_screen").IsShowing());
 	}
 
 	[Fact]

@@ -25,13 +25,16 @@ namespace UnityEngine
 		public static readonly List<Exception> Errors = new List<Exception>();
 		public static bool QuitCalled { get; private set; }
 		public static IReadOnlyList<(Color color, Vector3 center, float radius)> WireSpheres { get { return wire_spheres; } }
+		internal static readonly List<Texture> drawn = new List<Texture>();
+		/// <summary>The textures GUI.DrawTexture drew in the last frame's OnGUI.</summary>
+		public static IReadOnlyList<Texture> Drawn { get { return drawn; } }
 
 		/// <summary>Forgets every scene, object, input, preference and clock, as a fresh start.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in all.ToList()) DestroyNow(go);
 			all.Clear(); scenes.Clear(); doomed.Clear(); loads.Clear(); touching.Clear();
-			wire_spheres.Clear(); Errors.Clear();
+			wire_spheres.Clear(); drawn.Clear(); Errors.Clear();
 			Time.time = 0; Time.deltaTime = 0; Time.frameCount = 0; Time.timeScale = 1;
 			Input.axes.Clear(); Input.buttons.Clear(); Input.mouse_held = false; Input.touch_list = new Touch[0];
 			PlayerPrefs.Load(null);
@@ -113,6 +116,7 @@ namespace UnityEngine
 			foreach (Animation a in Find(typeof(Animation)).Cast<Animation>().ToList())
 				if (a.enabled && !a.destroyed) a.Advance(Time.deltaTime);
 			Each("LateUpdate");
+			drawn.Clear();
 			Each("OnGUI");
 			Resume(true);
 			foreach (var d in doomed.ToList())

@@ -102,7 +102,7 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static Color color = Color.white;
-		public static void DrawTexture(Rect position, Texture image) { }
+		public static void DrawTexture(Rect position, Texture image) { Host.drawn.Add(image); }
 	}
 
 	public static class Gizmos
