@@ -109,8 +109,10 @@ public class GMKProperties : MonoBehaviour
 				if (bad) DestroyImmediate(bad.gameObject);
 			}
 		
-		// Setting all_dead lets PopZombie spawn a fresh wave after the reset.
+		// Setting all_dead lets PopZombie spawn a fresh wave after the reset, counted afresh.
 		all_dead = true;
+		count = 0;
+		current_zombies = null;
 		
 		(FindObjectOfType(typeof(PlaneBossManager)) as PlaneBossManager).RemoveBossBar(); 
 		(FindObjectOfType(typeof(CameraGameScreen)) as CameraGameScreen).SwitchSound();
@@ -176,7 +178,7 @@ public class GMKProperties : MonoBehaviour
 	{
 		// The index picks the anchor: 0 hedgehog, 1 spider, 2 bird. The bird has vertical movement
 		// turned off.
-		for(int i = 0; i <= table.Length; i++) {
+		for(int i = 0; i < table.Length; i++) {
 			
 			switch (i) {
 			case 0:

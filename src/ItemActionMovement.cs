@@ -127,7 +127,7 @@ public class ItemAction : MonoBehaviour
 		iTween.ShakePosition(gameObject , options);
 		yield return new WaitForSeconds(1f);
 		
-		options = iTween.Hash("y" , transform.position.y - height_fall , "easemovement" , "easeInSine"   , "time" , speed_move);
+		options = iTween.Hash("y" , transform.position.y - height_fall , "easetype" , "easeInSine"   , "time" , speed_move);
 		iTween.MoveTo(gameObject , options);
 
 		yield return new WaitForSeconds(3f);

@@ -51,8 +51,9 @@ public class RockGeantController : MonoBehaviour
 		IsFacingRight();
 	    if(!ready)
 	    {
-	    	// When the camera start it automatically move the boss
-	    	if(!fight_camera.collider.enabled)
+	    	// When the camera start it automatically move the boss, once: CloseZone turns the start
+	    	// area on, and Reset turns it off again.
+	    	if(!fight_camera.collider.enabled && !boss_props.start_area.activeSelf)
 	    	{
 				SwitchTarget(60, fight_camera.transform);
 				boss_props.CloseZone();
@@ -165,7 +166,7 @@ public class RockGeantController : MonoBehaviour
         Destroy(gameObject);
         
         GameObject explode = (GameObject) Instantiate(end_FX,pos, Quaternion.identity);
-		explode.transform.localScale.Set(200, 200, 200);
+		explode.transform.localScale = new Vector3(200, 200, 200);
 		Destroy(explode, 2.5f);
 		
 		//Give the heart to Tikrator

@@ -37,9 +37,9 @@ public class RockGeantProperties : MonoBehaviour
 	// Update is called once per frame
 	public void Update () 
 	{
-		// Runs whenever the hero is not ready, so Reset starts again on every such frame until the
-		// hero is ready.
-		if(!((TikratorProperties) boss_ctrls.GetTarget().GetComponent(typeof(TikratorProperties))).IsReady())
+		// Runs when the hero is not ready during the fight; Reset turns the fight camera's collider
+		// back on, so it starts once.
+		if(!((TikratorProperties) boss_ctrls.GetTarget().GetComponent(typeof(TikratorProperties))).IsReady() && !boss_ctrls.fight_camera.collider.enabled)
 			//If Tikrator just died | In Screw manner
 			StartCoroutine(Reset());
 		
@@ -179,10 +179,7 @@ public class RockGeantProperties : MonoBehaviour
 				if(crystals[i])
 				{
 					//Reset rotation
-					Quaternion rotation = crystals[i].transform.rotation;
-					// This writes a raw quaternion component, not an angle in degrees, and the
-					// other components are left as they were.
-					rotation.y = 335;
+					Quaternion rotation = Quaternion.Euler(0, 335, 0);
 					crystals[i].transform.rotation = rotation;
 			
 					((Weapon_boss) crystals[i].GetComponent(typeof(Weapon_boss))).DoPush(8, true, boss_ctrls.speed_attack);
@@ -198,8 +195,7 @@ public class RockGeantProperties : MonoBehaviour
 				if(crystals[i])
 				{
 					//Reset rotation
-					Quaternion rotation = crystals[i].transform.rotation;
-					rotation.y = 35;
+					Quaternion rotation = Quaternion.Euler(0, 35, 0);
 					crystals[i].transform.rotation = rotation;
 					
 					((Weapon_boss) crystals[i].GetComponent(typeof(Weapon_boss))).DoPush(8, true, boss_ctrls.speed_attack);

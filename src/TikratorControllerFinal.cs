@@ -149,10 +149,9 @@ public class TikratorControllerFinal : MonoBehaviour
 			// Climing mode
 			if(enabled_climb)
 			{
-				// Adds 90 to the quaternion's raw y component rather than an angle in degrees.
-				float y_rot = transform.rotation.y + 90;
-				Quaternion rot = transform.rotation;
-				rot.y = y_rot;
+				// A quarter turn about y from the way the hero was running.
+				float y_rot = move_direction * 90 + 90;
+				Quaternion rot = Quaternion.Euler(0, y_rot, 0);
 				
 				transform.rotation = rot;
 				velocity = new Vector3(X_axis, Y_axis, 0);
@@ -182,7 +181,7 @@ public class TikratorControllerFinal : MonoBehaviour
 		) transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(new Vector3(move_direction, 0, 0)), Time.smoothDeltaTime * rotationSmoothing);
 		
 		// after hit down!!!
-		if(controller.collisionFlags == CollisionFlags.Above)
+		if((controller.collisionFlags & CollisionFlags.Above) != 0)
 		{
 			velocity.y = 0;
 			velocity.y = velocity.y - after_hit_force_down;

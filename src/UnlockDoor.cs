@@ -40,10 +40,11 @@ public class UnlockDoor : MonoBehaviour
 	
 	IEnumerator OpenDoor ()
 	{
-		// Stay calls this every frame; opened is set only after the 0.5 s wait, so several
-		// coroutines may get past this check.
+		// Stay calls this every frame; opened is set at once, so only the first call gets past
+		// this check.
 		if ( !opened )
 		{
+			opened = true;
 			options = iTween.Hash ("x" 			, 		2.5f, 
 		    					   "y"		,		2.5f,
 								   "transition",	"easeInOutExpo",
@@ -57,7 +58,6 @@ public class UnlockDoor : MonoBehaviour
 								"transition", 	"easeInExpo",
 		                        "time", 3);
 	      iTween.MoveTo(fence_door , options);
-		  opened = true;
 		}
 	}
 	

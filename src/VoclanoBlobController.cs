@@ -42,8 +42,9 @@ public class VoclanoBlobController : MonoBehaviour
 	{	
 	    if(!ready)
 	    {
-	    	// When the camera start it automatically move the boss
-	    	if(!fight_camera.collider.enabled)
+	    	// When the camera start it automatically move the boss, once: CloseZone turns the start
+	    	// area on, and Reset turns it off again.
+	    	if(!fight_camera.collider.enabled && !boss_props.start_area.activeSelf)
 	    	{
 				SwitchTarget(60, fight_camera.transform);
 				boss_props.CloseZone();
@@ -104,7 +105,7 @@ public class VoclanoBlobController : MonoBehaviour
         Destroy(gameObject);
         
         GameObject explode = (GameObject) Instantiate(end_FX, fight_camera.transform.position, Quaternion.identity);
-		explode.transform.localScale.Set(100, 100, 100);
+		explode.transform.localScale = new Vector3(100, 100, 100);
 		Destroy(explode, 2.5f);
 		
 		//Give the heart to Tikrator

@@ -37,13 +37,14 @@ public class VoclanoBlobProperties : MonoBehaviour
 	// Update is called once per frame
 	public void Update () 
 	{
-		// Runs whenever the hero is not ready, so Reset starts again on every such frame.
-		if(!((TikratorProperties) boss_ctrls.GetTarget().GetComponent(typeof(TikratorProperties))).IsReady())
+		// Runs when the hero is not ready during the fight; Reset turns the fight camera's collider
+		// back on, so it starts once.
+		if(!((TikratorProperties) boss_ctrls.GetTarget().GetComponent(typeof(TikratorProperties))).IsReady() && !boss_ctrls.fight_camera.collider.enabled)
 			//If Tikrator just died | In Screw manner
 			StartCoroutine(Reset());
 			
 		//Life point == NULLITY
-		if(current_health < 1)
+		if(current_health < 1 && collider.enabled)
 		{
 			animation.Play("LavaBoss@Die",PlayMode.StopAll);
 			collider.enabled = false;

@@ -71,8 +71,7 @@ public class Weapon_hero : MonoBehaviour
 	//Action lors d'un contact entre l'actor, le decor et les ennemis
 	public virtual void OnTriggerEnter (Collider other) 
 	{
-		// A breakable block is broken, then the projectile explodes; the next check still matches
-		// "Bloc" and calls MakeFXExplosion a second time.
+		// A breakable block is broken, then the projectile explodes once.
 		if ( other.tag.Equals("BlocDestroyable") && ((ItemAction)other.GetComponent(typeof(ItemAction))).movement.Equals(MovementType.DESTROYABLE))
 		{
 		  ((ItemAction)other.GetComponent(typeof(ItemAction))).DoDestroy();			
@@ -80,7 +79,7 @@ public class Weapon_hero : MonoBehaviour
 		}
 		
 		// Any "Bloc" tag except "BlocInstruction" stops the shot.
-		if ( other.tag.StartsWith("Bloc") && !other.tag.Equals("BlocInstruction"))
+		else if ( other.tag.StartsWith("Bloc") && !other.tag.Equals("BlocInstruction"))
 	     MakeFXExplosion();    		
 
         if ( other.tag.Equals("Spider") || other.tag.Equals("Hedgehog") || other.tag.Equals("Bird"))

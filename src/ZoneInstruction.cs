@@ -35,8 +35,8 @@ public class ZoneInstruction : MonoBehaviour
 	
 	public virtual void LateUpdate ()
 	{
-		// Clearing here lets at most one OnTriggerEnter per frame do work, since each handled
-		// enter sets the flag again.
+		// Clearing here lets at most one hero OnTriggerEnter per frame do work, since each handled
+		// hero enter sets the flag again.
 		if(is_triggered) is_triggered = false;
 	}
 	
@@ -86,12 +86,12 @@ public class ZoneInstruction : MonoBehaviour
 				// Sends the companion to a point four units to the left of this zone.
 				tibule_ctrls.ComeHere(transform.position + new Vector3(-4, 0, 0));
 			}
+			
+			is_triggered = true;
 		}
 		
 		if(other.tag.Equals("Spider") || other.tag.Equals("Hedgehog"))
 			if(type_zone.Equals(ZoneType.KILL_ZONE)) (other.GetComponent(typeof(EnemyProperties)) as EnemyProperties).action = EnemyAction.DEAD;
-		
-		is_triggered = true;
 	}
 	
 	public virtual void OnTriggerStay (Collider other)

@@ -85,7 +85,7 @@ public class iTween : MonoBehaviour
 	private void Begin()
 	{
 		duration = Arg("time", 1);
-		ease = (string)(args["easetype"] ?? args["transition"] ?? args["easemovement"] ?? "easeOutExpo");
+		ease = (string)(args["easetype"] ?? args["transition"] ?? "easeOutExpo");
 		Vector3 amount = args.ContainsKey("amount") ? (Vector3)args["amount"] : new Vector3(Arg("x", 0), Arg("y", 0), Arg("z", 0));
 		switch (kind)
 		{

@@ -144,6 +144,13 @@ public class BossTests
 		Assert.Equal(3, Play.Get<GMKProperties>("GMK").GetCurrentHealth());
 		Host.Frame();
 		Assert.False(Play.Get<Renderer>("Bar_fill").enabled);
+
+		Host.Run(1);
+		Play.Walk(1, 0.4f);
+		Host.Run(0.3f);
+		Assert.NotNull(Play.Find("Zombie_h(Clone)"));
+		KillWave();
+		Assert.True(Play.Get<GMKProperties>("GMK").IsAllDead());
 	}
 
 	[Fact]
@@ -181,6 +188,7 @@ public class BossTests
 		Assert.True(Play.Find("Stone_0").transform.position.y < 9.5f);
 		Assert.Equal(10, Play.Find("Stone_2").transform.position.y);
 		Assert.True(Play.Find("Crystal_0").transform.position.y > 0.6f);
+		Assert.Equal(System.MathF.Sin(335 * Mathf.Deg2Rad / 2), Play.Find("Crystal_0").transform.rotation.y, 3);
 		Host.Run(3);
 		Play.Near(new Vector3(-3, 1, 60), cam.position, 0.1f);
 		Assert.True(Play.Get<BoxCollider>("Rock").enabled);
@@ -196,6 +204,7 @@ public class BossTests
 		Shoot();
 		Host.Run(1);
 		Assert.Null(Play.Find("Rock"));
+		Assert.Equal(new Vector3(200, 200, 200), Play.Find("Explosion(Clone)").transform.localScale);
 		Assert.Same(Play.Find("Tikrator").transform, cam.GetComponent<CameraSmoothFollow2D>().target);
 		Assert.False(Play.Get<Renderer>("Bar_fill").enabled);
 		Host.Run(5);
@@ -255,16 +264,19 @@ public class BossTests
 		Assert.NotNull(Play.Find("Blob"));
 		Host.Run(2);
 		Assert.Null(Play.Find("Blob"));
+		Assert.Equal(new Vector3(100, 100, 100), Play.Find("Explosion(Clone)").transform.localScale);
 		Host.Run(5);
 		Play.Near(new Vector3(-3, 3, 0), Play.Find("Heart").transform.position);
 	}
 
 	[Fact]
-	public void VolcanoBlobResetLeavesTheAttack()
+	public void VolcanoBlobIntroPlaysOnceAndResetLeavesTheAttack()
 	{
 		Play.Level(extra: Blob);
+		Play.Find("Blob").animation.Play("LavaBoss@Blink");
 		Play.Walk(1, 0.4f);
-		Host.Run(0.2f);
+		Host.Run(2.8f);
+		Assert.False(Play.Find("Blob").animation.isPlaying);
 		VoclanoBlobController ctrl = Play.Get<VoclanoBlobController>("Blob");
 		ctrl.SetInAttack(1);
 		Play.Hero.StartCoroutine(Play.Hero.RemoveLive());

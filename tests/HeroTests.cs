@@ -102,6 +102,7 @@ public class HeroTests
 		Host.SetAxis("Vertical", 1);
 		Host.Run(0.3f);
 		Assert.InRange(Hero.transform.position.y - hang, 2.5f, 3.5f);
+		Assert.Equal(1, Hero.transform.rotation.w, 3);
 	}
 
 	[Fact]

@@ -188,7 +188,7 @@ public class LevelTests
 		Host.Run(1);
 		Assert.Null(Play.Find("Lock"));
 		Host.Run(5);
-		Assert.True(Play.Find("Fence").transform.position.y < -5.9f);
+		Assert.Equal(-6, Play.Find("Fence").transform.position.y, 2);
 	}
 
 	[Fact]
