@@ -66,7 +66,7 @@ public class GUIStretch : MonoBehaviour {
 	}
 	
 	
-	public virtual void AuoScale () {
+	public virtual void AutoScale () {
 		int texture_height = gui.texture.height;
 		int texture_width = gui.texture.width;
 		

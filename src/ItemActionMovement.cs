@@ -150,10 +150,10 @@ public class ItemAction : MonoBehaviour
 	
 	public virtual void DoDestroy () 
 	{
-		TikratorProperties survol = (TikratorProperties)(FindObjectOfType(typeof(TikratorProperties)));
+		TikratorProperties tikra_props = (TikratorProperties)(FindObjectOfType(typeof(TikratorProperties)));
 		
 		// The block only breaks while the hero has the big ball; otherwise the hit does nothing.
-		if ( survol.IsBigBall() )
+		if ( tikra_props.IsBigBall() )
 	   {
 		  // The animation is played at 4x speed, so destroying after a fifth of its length lets it
 		  // finish just as the object goes, since 0.25 is over 0.2 only slightly.

@@ -287,9 +287,9 @@ public class PlaneButton : MonoBehaviour
 	{
 		// The camera is found by its MainCamera tag. If none is tagged, null is returned and the
 		// raycasts fail.
-		Camera[] cens = FindObjectsOfType(typeof(Camera)) as Camera[];
+		Camera[] cams = FindObjectsOfType(typeof(Camera)) as Camera[];
 		
-		foreach(Camera c in cens)
+		foreach(Camera c in cams)
 		{
 			if(c.gameObject.tag.Equals("MainCamera"))
 				return c as Camera;
@@ -370,13 +370,13 @@ public class PlaneButton : MonoBehaviour
 		return enable;
 	}
 	
-	public virtual void SetTargetScene (string url)
+	public virtual void SetTargetScene (string scene)
 	{
-		scene_target = url;
+		scene_target = scene;
 	}
 	
-	public virtual void SetTargetScreen (TargetScreen url)
+	public virtual void SetTargetScreen (TargetScreen screen)
 	{
-		screen_target = url;
+		screen_target = screen;
 	}
 }

@@ -53,9 +53,9 @@ public class PlaneCoinsManager : MonoBehaviour
         {
             // total_coins is not reset here, so a second call to Start adds to the previous total.
             int i = 0;
-            ItemPickup[] auxArr = (ItemPickup[]) UnityEngine.Object.FindObjectsOfType(typeof(ItemPickup));
-            for (int auxInd = ((System.Array) auxArr).Length; i < auxInd; i++)
-                if (auxArr[i].type == ItemsType.COINS)
+            ItemPickup[] pickups = (ItemPickup[]) UnityEngine.Object.FindObjectsOfType(typeof(ItemPickup));
+            for (int pickup_count = ((System.Array) pickups).Length; i < pickup_count; i++)
+                if (pickups[i].type == ItemsType.COINS)
                     this.total_coins++;
             if (total_coins > 0)
             {

@@ -86,13 +86,13 @@ public class ScreenStandard : MonoBehaviour {
 	
 	private Camera GetMainCamera(){
 		// On recupere les cameras ,
-		Camera[] test = (Camera[])UnityEngine.Object.FindObjectsOfType(typeof(Camera));
+		Camera[] cams = (Camera[])UnityEngine.Object.FindObjectsOfType(typeof(Camera));
 		// On teste, si l'une d'entre elles à le tag MainCamera ou Untagged
-		foreach ( Camera i in test ) {	
+		foreach ( Camera c in cams ) {	
 		    // Returns the first camera tagged MainCamera or Untagged. FindObjectsOfType gives no
 		    // set order, so with several cameras any of them may be picked.
-		    if (i.gameObject.tag.Equals("MainCamera") || i.gameObject.tag.Equals("Untagged"))
-		        return (Camera) i;
+		    if (c.gameObject.tag.Equals("MainCamera") || c.gameObject.tag.Equals("Untagged"))
+		        return (Camera) c;
 		}
 		return null;
 	}

@@ -94,10 +94,10 @@ public class PauseAndGuiTests
 		Assert.Equal(new Rect(522, 212, 100, 50), gui.pixelInset);
 		Assert.Equal(Vector3.zero, gui.transform.position);
 		GUIStretch stretch = gui.GetComponent<GUIStretch>();
-		stretch.AuoScale();
+		stretch.AutoScale();
 		Assert.Equal(new Rect(0, 0, 1024, 512), gui.pixelInset);
 		gui.texture = new Texture2D(128, 256);
-		stretch.AuoScale();
+		stretch.AutoScale();
 		Assert.Equal(new Rect(320, 0, 384, 768), gui.pixelInset);
 		Host.Frame();
 		stretch.GetElementScreenRect();
