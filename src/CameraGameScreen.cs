@@ -75,7 +75,7 @@ public class CameraGameScreen : MonoBehaviour
           current_screen = screens[index];
 
           // A new tween starts each frame until the camera reaches the screen position exactly.
-          if(!(((Component)screen_camera).gameObject.transform.position).Equals(current_screen.transform.position))
+          if(!screen_camera.gameObject.transform.position.Equals(current_screen.transform.position))
           {
               Hashtable ht = iTween.Hash(
                   "x", current_screen.transform.position.x,
@@ -83,16 +83,16 @@ public class CameraGameScreen : MonoBehaviour
                   "time", 0.5f
                   );
               
-              iTween.MoveTo(((Component)screen_camera).gameObject, ht);
+              iTween.MoveTo(screen_camera.gameObject, ht);
 
               ((ScreenStandard) current_screen.GetComponent(typeof(ScreenStandard))).SetShowing(1);
           }
       }
 
-      else if(!(((Component)screen_camera).gameObject.transform.position).Equals(cam_pos)) // if not
+      else if(!screen_camera.gameObject.transform.position.Equals(cam_pos)) // if not
       {
           // go back
-          iTween.MoveTo(((Component)screen_camera).gameObject, cam_pos,0.5f);
+          iTween.MoveTo(screen_camera.gameObject, cam_pos,0.5f);
           // Returning to the follow camera also clears any stale index.
           index = -1;
       }

@@ -48,7 +48,7 @@ public class GMKController : MonoBehaviour
 
 		collider.enabled = false;
 		
-		main_cam = GameObject.FindWithTag("Game_camera") as GameObject;
+		main_cam = GameObject.FindWithTag("Game_camera");
 	}
 
 	public void Update ()

@@ -292,7 +292,7 @@ public class PlaneButton : MonoBehaviour
 		foreach(Camera c in cams)
 		{
 			if(c.gameObject.tag.Equals("MainCamera"))
-				return c as Camera;
+				return c;
 		}
 		
 		return null;

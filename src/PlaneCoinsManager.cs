@@ -30,22 +30,22 @@ public class PlaneCoinsManager : MonoBehaviour
 
     public virtual void Start()
     {
-        this.tikra_props = (TikratorProperties) UnityEngine.Object.FindObjectOfType(typeof(TikratorProperties)) as TikratorProperties;
-        this.GMC = (GameChallenge) UnityEngine.Object.FindObjectOfType(typeof(GameChallenge)) as GameChallenge;
+        this.tikra_props = UnityEngine.Object.FindObjectOfType(typeof(TikratorProperties)) as TikratorProperties;
+        this.GMC = UnityEngine.Object.FindObjectOfType(typeof(GameChallenge)) as GameChallenge;
         if (this.type == TypeOfCounter.ENEMIS)
         {
             // The enemy total is the number of EnemyManager objects present when Start runs, so
             // enemies spawned later are not counted.
-            this.total_coins = ((System.Array) UnityEngine.Object.FindObjectsOfType(typeof(EnemyManager))).Length;
+            this.total_coins = UnityEngine.Object.FindObjectsOfType(typeof(EnemyManager)).Length;
             // With a total of zero, digits 4-6 are never set and keep whatever index their
             // PlaneCounter already holds.
             if (total_coins > 0)
             {
-                if ((bool) this.coin_digit_4)
+                if (this.coin_digit_4)
                     this.ChangeCount(this.coin_digit_4, "coin_digit_4", this.total_coins);
-                if ((bool) this.coin_digit_5)
+                if (this.coin_digit_5)
                     this.ChangeCount(this.coin_digit_5, "coin_digit_5", this.total_coins);
-                if ((bool) this.coin_digit_6)
+                if (this.coin_digit_6)
                     this.ChangeCount(this.coin_digit_6, "coin_digit_6", this.total_coins);
             }
         }
@@ -54,16 +54,16 @@ public class PlaneCoinsManager : MonoBehaviour
             // total_coins is not reset here, so a second call to Start adds to the previous total.
             int i = 0;
             ItemPickup[] pickups = (ItemPickup[]) UnityEngine.Object.FindObjectsOfType(typeof(ItemPickup));
-            for (int pickup_count = ((System.Array) pickups).Length; i < pickup_count; i++)
+            for (int pickup_count = pickups.Length; i < pickup_count; i++)
                 if (pickups[i].type == ItemsType.COINS)
                     this.total_coins++;
             if (total_coins > 0)
             {
-                if ((bool) this.coin_digit_4)
+                if (this.coin_digit_4)
                     this.ChangeCount(this.coin_digit_4, "coin_digit_4", this.total_coins);
-                if ((bool) this.coin_digit_5)
+                if (this.coin_digit_5)
                     this.ChangeCount(this.coin_digit_5, "coin_digit_5", this.total_coins);
-                if ((bool) this.coin_digit_6)
+                if (this.coin_digit_6)
                     this.ChangeCount(this.coin_digit_6, "coin_digit_6", this.total_coins);
             }
         }
@@ -79,11 +79,11 @@ public class PlaneCoinsManager : MonoBehaviour
             this.current_count = this.GMC.GetDeadEnemis();
         else if (counter_type == TypeOfCounter.COINS)
             this.current_count = this.tikra_props.GetCoins();
-        if ((bool) this.coin_digit_1)
+        if (this.coin_digit_1)
             this.ChangeCount(this.coin_digit_1, "coin_digit_1", this.current_count);
-        if ((bool) this.coin_digit_2)
+        if (this.coin_digit_2)
             this.ChangeCount(this.coin_digit_2, "coin_digit_2", this.current_count);
-        if ((bool) this.coin_digit_3)
+        if (this.coin_digit_3)
             this.ChangeCount(this.coin_digit_3, "coin_digit_3", this.current_count);
     }
 

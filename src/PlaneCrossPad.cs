@@ -27,15 +27,15 @@ public class PlaneCrossPad : MonoBehaviour
     {
         // UP is checked first, so if UP and DOWN are pressed together, UP wins; LEFT likewise wins
         // over RIGHT.
-        if ((bool) this.UP && ((PlaneButton) this.UP.GetComponent(typeof(PlaneButton))).IsPressed())
+        if (this.UP && ((PlaneButton) this.UP.GetComponent(typeof(PlaneButton))).IsPressed())
             this.position.y = 1;
-        else if ((bool) this.DOWN && ((PlaneButton) this.DOWN.GetComponent(typeof(PlaneButton))).IsPressed())
+        else if (this.DOWN && ((PlaneButton) this.DOWN.GetComponent(typeof(PlaneButton))).IsPressed())
             this.position.y = -1;
         else
             this.position.y = 0;
-        if ((bool) this.LEFT && ((PlaneButton) this.LEFT.GetComponent(typeof(PlaneButton))).IsPressed())
+        if (this.LEFT && ((PlaneButton) this.LEFT.GetComponent(typeof(PlaneButton))).IsPressed())
             this.position.x = -1;
-        else if ((bool) this.RIGHT && ((PlaneButton) this.RIGHT.GetComponent(typeof(PlaneButton))).IsPressed())
+        else if (this.RIGHT && ((PlaneButton) this.RIGHT.GetComponent(typeof(PlaneButton))).IsPressed())
             this.position.x = 1;
         else
             this.position.x = 0;

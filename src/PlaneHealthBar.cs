@@ -19,7 +19,7 @@ public class PlaneHealthBar : MonoBehaviour
 
     public virtual void Start()
     {
-        this.tikra_props = (TikratorProperties) UnityEngine.Object.FindObjectOfType(typeof(TikratorProperties)) as TikratorProperties;
+        this.tikra_props = UnityEngine.Object.FindObjectOfType(typeof(TikratorProperties)) as TikratorProperties;
         // heart_icons must hold at least 5 entries, because slots 3 and 4 are used directly.
         if (this.tikra_props.GetHearts() < 3)
             this.heart_icons[3].gameObject.renderer.enabled = false;

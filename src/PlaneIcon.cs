@@ -43,9 +43,9 @@ public class PlaneIcon : MonoBehaviour
         // Sets z so that a view 9 units wide fits the screen: distance = 9 * (height / width) / (2
         // * tan(fov / 2)). For 16:9 at fov 60, that is 9 * 0.5625 / 1.155, about 4.38.
         float frustum_width = 9f;
-        float distance = frustum_width / (float) UnityEngine.Screen.width * (float) UnityEngine.Screen.height;
-        distance /= 2f * UnityEngine.Mathf.Tan(0.5f * UnityEngine.Camera.main.fieldOfView * 0.0174532924f);
-        Vector3 cam_pos = UnityEngine.Camera.main.transform.position;
+        float distance = frustum_width / Screen.width * Screen.height;
+        distance /= 2f * Mathf.Tan(0.5f * Camera.main.fieldOfView * 0.0174532924f);
+        Vector3 cam_pos = Camera.main.transform.position;
         cam_pos.z = distance;
         this.transform.position = cam_pos;
     }
@@ -54,8 +54,8 @@ public class PlaneIcon : MonoBehaviour
     {
         this.enable = state;
         // The pulse starts one second after the state change.
-        yield return new UnityEngine.WaitForSeconds(1f);
-        this.Scale(new Vector3(0.05f, (float) 0, 0.05f));
+        yield return new WaitForSeconds(1f);
+        this.Scale(new Vector3(0.05f, 0, 0.05f));
     }
 
     public virtual bool IsEnable()
@@ -67,13 +67,13 @@ public class PlaneIcon : MonoBehaviour
     public virtual void SetIndex(int index_texture)
     {
         // Out-of-range indices are ignored, but a negative index is not guarded against.
-        if (((System.Array) this.textures).Length > 0 && index_texture < ((System.Array) this.textures).Length)
+        if (this.textures.Length > 0 && index_texture < this.textures.Length)
             this.renderer.material = this.textures[index_texture];
     }
 
     private void Scale(Vector3 axis)
     {
-        Hashtable args = iTween.Hash("x", (float) axis.x, "y", (float) axis.y, "z", (float) axis.z, "time", (float) 1.5f, "transition", "easeInOutElastic");
+        Hashtable args = iTween.Hash("x", axis.x, "y", axis.y, "z", axis.z, "time", 1.5f, "transition", "easeInOutElastic");
         iTween.PunchScale(this.gameObject, args);
     }
 

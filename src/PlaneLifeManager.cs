@@ -22,24 +22,24 @@ public class PlaneLifeManager : MonoBehaviour
 
     public virtual void Start()
     {
-        this.tikra_props = (TikratorProperties) UnityEngine.Object.FindObjectOfType(typeof(TikratorProperties)) as TikratorProperties;
+        this.tikra_props = UnityEngine.Object.FindObjectOfType(typeof(TikratorProperties)) as TikratorProperties;
     }
 
     public virtual void Update()
     {
-        if ((bool) this.lives)
+        if (this.lives)
             ((PlaneCounter) this.lives.GetComponent(typeof(PlaneCounter))).SetIndex(this.tikra_props.lives);
-        if ((bool) this.keys)
+        if (this.keys)
             if (this.tikra_props.HasKey())
                 this.keys.renderer.enabled = true;
             else
                 this.keys.renderer.enabled = false;
-        if ((bool) this.big_ball)
+        if (this.big_ball)
             if (this.tikra_props.IsBigBall())
                 this.big_ball.renderer.enabled = true;
             else
                 this.big_ball.renderer.enabled = false;
-        if ((bool) this.rafale_ball)
+        if (this.rafale_ball)
             if (this.tikra_props.IsSpeedBall())
                 this.rafale_ball.renderer.enabled = true;
             else

@@ -22,18 +22,18 @@ public class PlaneTimer : MonoBehaviour
 
     public virtual void Awake()
     {
-        this.startTime = UnityEngine.Time.time;
+        this.startTime = Time.time;
     }
 
     public virtual void Update()
     {
         if (!this.forced)
-            this.currentTime = UnityEngine.Mathf.CeilToInt(UnityEngine.Time.time - this.startTime);
-        if ((bool) this.timer_digit_1)
+            this.currentTime = Mathf.CeilToInt(Time.time - this.startTime);
+        if (this.timer_digit_1)
             this.ChangeCount(this.timer_digit_1, "timer_digit_1", (int) (this.currentTime / 60));
-        if ((bool) this.timer_digit_2)
+        if (this.timer_digit_2)
             this.ChangeCount(this.timer_digit_2, "timer_digit_2", (int) (this.currentTime % 60));
-        if ((bool) this.timer_digit_3)
+        if (this.timer_digit_3)
             this.ChangeCount(this.timer_digit_3, "timer_digit_3", (int) (this.currentTime % 60));
     }
 

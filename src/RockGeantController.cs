@@ -41,7 +41,7 @@ public class RockGeantController : MonoBehaviour
 		// The boss collider starts off so the hero cannot hit it until TouchMe(1) turns it back
 		// on.
 		collider.enabled = false;
-		main_cam = GameObject.FindWithTag("Game_camera") as GameObject;
+		main_cam = GameObject.FindWithTag("Game_camera");
 	}
 	
 	// Update is called once per frame

@@ -23,11 +23,11 @@ public class ScreenCredits : MonoBehaviour
 
     public virtual void Start()
     {
-        if (!(bool) this.SM)
+        if (!this.SM)
             this.SM = ScreenManager.GetInstance();
-        if (!(bool) this.ST)
-            this.ST = (ScreenStandard) this.gameObject.GetComponent(typeof(ScreenStandard)) as ScreenStandard;
-        if (!(bool) this.credits_plane)
+        if (!this.ST)
+            this.ST = this.gameObject.GetComponent(typeof(ScreenStandard)) as ScreenStandard;
+        if (!this.credits_plane)
             this.credits_plane = this.transform.FindChild("Credits_plane").gameObject;
         this.start_offset = this.credits_plane.renderer.material.GetTextureOffset("_MainTex").y;
         this.offset = this.start_offset;
@@ -40,7 +40,7 @@ public class ScreenCredits : MonoBehaviour
             this.ScrollUp();
         // The offset is applied every frame, so the rewind to start_offset takes effect even while
         // the screen is hidden.
-        this.credits_plane.renderer.material.SetTextureOffset("_MainTex", new Vector2((float) 0, this.offset));
+        this.credits_plane.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, this.offset));
     }
 
     public virtual void ScrollUp()
@@ -49,7 +49,7 @@ public class ScreenCredits : MonoBehaviour
             this.credits_plane.renderer.enabled = true;
         // At the default speed of 0.5, the offset drops by 0.025 per second, so a 0.58 travel
         // takes about 23 seconds.
-        this.offset -= UnityEngine.Time.deltaTime * this.scrollSpeed / 20;
+        this.offset -= Time.deltaTime * this.scrollSpeed / 20;
         if (!(this.offset >= -0.58f))
         {
             this.credits_plane.renderer.enabled = false;

@@ -30,7 +30,7 @@ public class ScreenFinish : MonoBehaviour
             if (!(this.pop_time > 0))
                 this.button.renderer.enabled = true;
             else
-                this.pop_time -= UnityEngine.Time.deltaTime;
+                this.pop_time -= Time.deltaTime;
     }
 
     public virtual void Main()

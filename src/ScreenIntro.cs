@@ -27,7 +27,7 @@ public class ScreenIntro : MonoBehaviour
     public virtual void Start()
     {
         this.clouds = GameObject.FindGameObjectsWithTag("BlocMovable");
-        if (!(bool) this.SM)
+        if (!this.SM)
             this.SM = ScreenManager.GetInstance();
         this.button.renderer.enabled = false;
     }
@@ -42,13 +42,13 @@ public class ScreenIntro : MonoBehaviour
             this.ShowCells();
         // Once the intro is marked done and has slid away, this object deactivates itself, so later
         // scene loads skip it.
-        if (this.SM.IsIntroDone() && !(bool) this.GetComponent(typeof(iTween)))
+        if (this.SM.IsIntroDone() && !this.GetComponent(typeof(iTween)))
             this.gameObject.SetActive(false);
     }
 
     private void CloudMove(bool start)
     {
-        for (int i = 0; i < ((System.Array) this.clouds).Length; i++)
+        for (int i = 0; i < this.clouds.Length; i++)
             if (start)
                 ((ItemAction) this.clouds[i].GetComponent(typeof(ItemAction))).movement = MovementType.HORIZONTAL;
             else
@@ -71,7 +71,7 @@ public class ScreenIntro : MonoBehaviour
 
     public virtual void RemoveIntro(float speed_move)
     {
-        Hashtable args = iTween.Hash("position", (object) new Vector3((float) -35, (float) 0, (float) 9), "easetype", "easeOutSine", "time", (object) speed_move);
+        Hashtable args = iTween.Hash("position", new Vector3(-35, 0, 9), "easetype", "easeOutSine", "time", speed_move);
         iTween.MoveTo(this.gameObject, args);
         this.SM.SwitchToScreen(1);
         this.CloudMove(true);

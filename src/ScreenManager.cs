@@ -42,7 +42,7 @@ public class ScreenManager : MonoBehaviour
             ScreenManager.Instance.current_screen = this.GetScreen(0);
         else
             ScreenManager.Instance.current_screen = this.GetScreen(1);
-        if ((bool) ScreenManager.Instance.current_screen)
+        if (ScreenManager.Instance.current_screen)
             ScreenManager.Instance.current_screen.autoScale = true;
     }
 
@@ -59,22 +59,22 @@ public class ScreenManager : MonoBehaviour
 
     public virtual void Update()
     {
-        if ((bool) this.current_camera)
+        if (this.current_camera)
             this.current_camera.enabled = true;
         // A jump requested by SwitchToScene waits until the target screen can be found by tag, so
         // one that goes through Loading_scene runs once the level itself is loaded.
-        if (this.jump_screen && (bool) this.GetScreen(this.screen_target))
+        if (this.jump_screen && this.GetScreen(this.screen_target))
         {
             this.SwitchToScreen(this.screen_target);
             this.jump_screen = false;
         }
-        if ((bool) this.current_screen)
+        if (this.current_screen)
             this.current_screen.ShowScreen();
     }
 
     public virtual void SwitchToScreen(int index_screen)
     {
-        if ((bool) this.current_screen)
+        if (this.current_screen)
             this.current_screen.RemoveScreen();
         this.current_screen = this.GetScreen(index_screen);
     }

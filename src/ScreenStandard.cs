@@ -92,7 +92,7 @@ public class ScreenStandard : MonoBehaviour {
 		    // Returns the first camera tagged MainCamera or Untagged. FindObjectsOfType gives no
 		    // set order, so with several cameras any of them may be picked.
 		    if (c.gameObject.tag.Equals("MainCamera") || c.gameObject.tag.Equals("Untagged"))
-		        return (Camera) c;
+		        return c;
 		}
 		return null;
 	}

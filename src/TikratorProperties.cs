@@ -72,7 +72,7 @@ public class TikratorProperties : MonoBehaviour
     // move it in halves or wholes.
     current_health = heart_number + 1;
 
-    main_cam = GameObject.FindWithTag("Game_camera") as GameObject;
+    main_cam = GameObject.FindWithTag("Game_camera");
 
     tkr_body = transform.FindChild("GlobalMove01").gameObject;
 

@@ -34,7 +34,7 @@ public class VoclanoBlobController : MonoBehaviour
 		
 		Physics.gravity = new Vector3(0, -gravity, 0);
 		
-		main_cam = GameObject.FindWithTag("Game_camera") as GameObject;
+		main_cam = GameObject.FindWithTag("Game_camera");
 	}
 	
 	// Update is called once per frame
