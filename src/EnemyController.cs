@@ -58,9 +58,8 @@ public class EnemyController : MonoBehaviour {
 	// Update is called once per frame
 	public void Update () {
 		// z axis lock
-		float z_start = start_pos.z;
 		// Keeps the enemy on its spawn depth so it stays in the side-scrolling plane.
-		transform.position = new Vector3(transform.position.x, transform.position.y, z_start);
+		transform.position = new Vector3(transform.position.x, transform.position.y, start_pos.z);
 		
 		OnTheGround = controller.isGrounded;	// Get grounded state
 		if(!enemy_props.type.Equals(EnemyType.BIRD))

@@ -253,10 +253,9 @@ public class GMKController : MonoBehaviour
 	/// </summary>
 	public void SwitchTarget (int distance, Transform target)
 	{
-		int dist = distance;
-		Vector3 temp_vec = main_cam.transform.position;
-		temp_vec.z = dist;
-		main_cam.transform.position = temp_vec;
+		Vector3 cam_pos = main_cam.transform.position;
+		cam_pos.z = distance;
+		main_cam.transform.position = cam_pos;
 		
 		CameraSmoothFollow2D game_cam = (main_cam.GetComponent(typeof(CameraSmoothFollow2D))) as CameraSmoothFollow2D;
 		game_cam.target = target;

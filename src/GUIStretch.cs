@@ -30,14 +30,12 @@ public class GUIStretch : MonoBehaviour {
 		defaultRect.x += transform.position.x * SW;
 		defaultRect.y += transform.position.y * SH;
 	
-		float x = 0;
 		Vector3 new_pos = transform.position;
-		new_pos.x = x;
+		new_pos.x = 0;
 		transform.position = new_pos;
 		
-		float y = 0;
 		new_pos = transform.position;
-		new_pos.y = y;
+		new_pos.y = 0;
 		transform.position = new_pos;
 		
 		// Integer division: with a 1080 high screen and a 512 high texture this gives 2, not 2.11.

@@ -107,17 +107,16 @@ public class GameChallenge : MonoBehaviour {
 	}
 	
 	public virtual void ShowEndScreen() {
-		GameChallenge challenge = this;
 		GameObject go = null;
-		if(challenge.CoinsChallenge()) {
+		if(CoinsChallenge()) {
 			go = scr_end.transform.FindChild("Stars_1_icon").gameObject;
 			((PlaneIcon)go.GetComponent(typeof(PlaneIcon))).SetIndex(1);
 		}
-		if(challenge.EnemisChallenge()) {
+		if(EnemisChallenge()) {
 			go = scr_end.transform.FindChild("Stars_2_icon").gameObject;
 			((PlaneIcon)go.GetComponent(typeof(PlaneIcon))).SetIndex(1);
 		}
-		if(challenge.TimeChallenge()) {
+		if(TimeChallenge()) {
 			go = scr_end.transform.FindChild("Stars_3_icon").gameObject;
 			((PlaneIcon)go.GetComponent(typeof(PlaneIcon))).SetIndex(1);
 		}
@@ -136,12 +135,11 @@ public class GameChallenge : MonoBehaviour {
 	/// if no GameManager exists.
 	/// </summary>
 	public virtual void CloseLevel() {//CALLED AT END OF THE SCENE
-		GameChallenge m = this;
 		if(GS) {
 			GS.AddCoins(world_index,level_index, coins_take);
-			if(m.CoinsChallenge())	GS.AddStars(world_index,level_index, 0);
-			if(m.EnemisChallenge())	GS.AddStars(world_index,level_index, 1);
-			if(m.TimeChallenge())	GS.AddStars(world_index,level_index, 2);
+			if(CoinsChallenge())	GS.AddStars(world_index,level_index, 0);
+			if(EnemisChallenge())	GS.AddStars(world_index,level_index, 1);
+			if(TimeChallenge())	GS.AddStars(world_index,level_index, 2);
 			
 			// Unlocks the next index even after the last level of a world.
 			GS.UnlockLevel(world_index,level_index+1);

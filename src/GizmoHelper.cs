@@ -24,9 +24,7 @@ public class GizmoHelper : MonoBehaviour
     point.x = camera.pixelWidth * 0.5f;
     point.y = camera.pixelHeight * 0.5f;
     
-    Vector3 center = Vector3.zero;
-    
-    center = camera.ScreenToWorldPoint(new Vector3(point.x,point.y,camera.nearClipPlane));
+    Vector3 center = camera.ScreenToWorldPoint(new Vector3(point.x,point.y,camera.nearClipPlane));
     Gizmos.color = Color.yellow;
     Gizmos.DrawWireSphere(center, 0.1f);
     

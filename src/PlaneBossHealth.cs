@@ -48,9 +48,8 @@ public class PlaneBossHealth : MonoBehaviour
 		}
 		else
 		{
-			float h_scale = 0;
 			Vector3 new_scale = heart_icons.transform.localScale;
-			new_scale.x = h_scale;
+			new_scale.x = 0;
 			heart_icons.transform.localScale = new_scale;
 		}
 	}

@@ -71,13 +71,12 @@ public class PlaneCoinsManager : MonoBehaviour
 
     public virtual void Update()
     {
-        TypeOfCounter counter_type = this.type;
-        if (counter_type == TypeOfCounter.NONE)
+        if (this.type == TypeOfCounter.NONE)
         {
         }
-        else if (counter_type == TypeOfCounter.ENEMIS)
+        else if (this.type == TypeOfCounter.ENEMIS)
             this.current_count = this.GMC.GetDeadEnemis();
-        else if (counter_type == TypeOfCounter.COINS)
+        else if (this.type == TypeOfCounter.COINS)
             this.current_count = this.tikra_props.GetCoins();
         if (this.coin_digit_1)
             this.ChangeCount(this.coin_digit_1, "coin_digit_1", this.current_count);

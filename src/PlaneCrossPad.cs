@@ -43,14 +43,12 @@ public class PlaneCrossPad : MonoBehaviour
 
     public virtual int GetX()
     {
-        int x_value = (int) this.position.x;
-        return x_value;
+        return (int) this.position.x;
     }
 
     public virtual int GetY()
     {
-        int y_value = (int) this.position.y;
-        return y_value;
+        return (int) this.position.y;
     }
 
     public virtual void Main()

@@ -60,8 +60,7 @@ public class PlaneIcon : MonoBehaviour
 
     public virtual bool IsEnable()
     {
-        bool is_enabled = this.enable;
-        return is_enabled;
+        return this.enable;
     }
 
     public virtual void SetIndex(int index_texture)
@@ -79,8 +78,7 @@ public class PlaneIcon : MonoBehaviour
 
     public virtual Vector3 GetStartPosition()
     {
-        Vector3 position = this.start_pos;
-        return position;
+        return this.start_pos;
     }
 
     public virtual void Main()

@@ -51,8 +51,7 @@ public class PlaneTimer : MonoBehaviour
 
     public virtual float GetCurrentTime()
     {
-        float time_value = this.currentTime;
-        return time_value;
+        return this.currentTime;
     }
 
     public virtual void SetCurrentTime(float timestamp)

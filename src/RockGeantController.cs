@@ -203,8 +203,7 @@ public class RockGeantController : MonoBehaviour
 	public void SwitchTarget(int distance, Transform target)
 	{
 		//CHANGE THE CAMERA ORIENTATION
-		int new_z = distance;
-		main_cam.transform.position = main_cam.transform.position.SetZ(new_z);
+		main_cam.transform.position = main_cam.transform.position.SetZ(distance);
 		((CameraSmoothFollow2D) main_cam.GetComponent(typeof(CameraSmoothFollow2D))).target = target;
 	}
 	

@@ -53,8 +53,7 @@ public class ScreenManager : MonoBehaviour
 
     public static ScreenManager GetInstance()
     {
-        ScreenManager instance = ScreenManager.Instance;
-        return instance;
+        return ScreenManager.Instance;
     }
 
     public virtual void Update()
@@ -127,8 +126,7 @@ public class ScreenManager : MonoBehaviour
 
     public virtual bool IsIntroDone()
     {
-        bool done = this.intro_done;
-        return done;
+        return this.intro_done;
     }
 
     public virtual void SetIntroDone()
@@ -138,8 +136,7 @@ public class ScreenManager : MonoBehaviour
 
     public virtual string GetCurrentScene()
     {
-        string scene = this.current_scene;
-        return scene;
+        return this.current_scene;
     }
 
     public virtual void Main()

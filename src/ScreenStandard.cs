@@ -70,7 +70,6 @@ public class ScreenStandard : MonoBehaviour {
 	//-------------------------------------------------------
 	
 	private void ReScale(){	
-		var rect = main_cam.pixelRect;
 				
 		// Fits 9 world units across. At 1024x768, height is 6.75; with a 60 degree field of view
 		// the distance is 6.75 / (2 * tan 30) ≈ 5.85.

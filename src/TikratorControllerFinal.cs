@@ -150,10 +150,7 @@ public class TikratorControllerFinal : MonoBehaviour
 			if(enabled_climb)
 			{
 				// A quarter turn about y from the way the hero was running.
-				float y_rot = move_direction * 90 + 90;
-				Quaternion rot = Quaternion.Euler(0, y_rot, 0);
-				
-				transform.rotation = rot;
+				transform.rotation = Quaternion.Euler(0, move_direction * 90 + 90, 0);
 				velocity = new Vector3(X_axis, Y_axis, 0);
 				velocity *= speed_run;
 				
@@ -241,11 +238,7 @@ public class TikratorControllerFinal : MonoBehaviour
 		{
 			if(gui_move.crossPad)
 			{
-				float X_cpad 	= Input.GetAxis("Horizontal") == 0 ? CrossPadInput(gui_move.crossPad) : Input.GetAxis("Horizontal");
-				float Y_cpad 	= Input.GetAxis("Vertical") == 0 ? CrossPadInput(gui_move.crossPad) : Input.GetAxis("Vertical");
-				
-				// The horizontal axis is inverted, matching the keyboard branch; X_cpad and Y_cpad
-				// are not used further.
+				// The horizontal axis is inverted, matching the keyboard branch.
 				X_axis = -(gui_move.crossPad.GetX());
 				Y_axis = gui_move.crossPad.GetY(); // climb
 			}
