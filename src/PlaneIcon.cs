@@ -44,7 +44,7 @@ public class PlaneIcon : MonoBehaviour
         // * tan(fov / 2)). For 16:9 at fov 60, that is 9 * 0.5625 / 1.155, about 4.38.
         float frustum_width = 9f;
         float distance = frustum_width / Screen.width * Screen.height;
-        distance /= 2f * Mathf.Tan(0.5f * Camera.main.fieldOfView * 0.0174532924f);
+        distance /= 2f * Mathf.Tan(0.5f * Camera.main.fieldOfView * Mathf.Deg2Rad);
         Vector3 cam_pos = Camera.main.transform.position;
         cam_pos.z = distance;
         this.transform.position = cam_pos;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Scrolls the credits texture while its screen is showing. After a fixed distance it hides the
-/// credits, returns to screen 1 and rewinds.
+/// credits, returns to the start screen and rewinds.
 /// </summary>
 [System.Serializable]
 [AddComponentMenu("TKR_GAME/Scripts/ScreenGame/Credits")]
@@ -53,7 +53,7 @@ public class ScreenCredits : MonoBehaviour
         if (!(this.offset >= -0.58f))
         {
             this.credits_plane.renderer.enabled = false;
-            this.SM.SwitchToScreen(1);
+            this.SM.SwitchToScreen((int) ScreenType.START);
             this.offset = this.start_offset;
         }
     }

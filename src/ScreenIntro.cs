@@ -4,7 +4,8 @@ using System.Collections;
 
 /// <summary>
 /// Steps story_cell through its pictures, one every `timeout` seconds. The skip button appears
-/// after the second picture. Pressing it slides the intro away and hands control to screen 1.
+/// after the second picture. Pressing it slides the intro away and hands control to the start
+/// screen.
 /// </summary>
 [System.Serializable]
 [AddComponentMenu("TKR_GAME/Scripts/ScreenGame/Introduction")]
@@ -73,7 +74,7 @@ public class ScreenIntro : MonoBehaviour
     {
         Hashtable args = iTween.Hash("position", new Vector3(-35, 0, 9), "easetype", "easeOutSine", "time", speed_move);
         iTween.MoveTo(this.gameObject, args);
-        this.SM.SwitchToScreen(1);
+        this.SM.SwitchToScreen((int) ScreenType.START);
         this.CloudMove(true);
         this.SM.SetIntroDone();
     }

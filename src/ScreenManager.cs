@@ -36,12 +36,12 @@ public class ScreenManager : MonoBehaviour
         this.ID = ScreenManager.Instance.GetInstanceID();
         UnityEngine.Object.DontDestroyOnLoad(ScreenManager.Instance);
         // Camera and screen are set on the persistent instance, whose intro_done survives a
-        // reload, so after one the menu opens on screen 1 instead of the intro.
+        // reload, so after one the menu opens on the start screen instead of the intro.
         ScreenManager.Instance.current_camera = this.GetCamera("Menu_camera");
         if (!ScreenManager.Instance.intro_done)
             ScreenManager.Instance.current_screen = this.GetScreen(0);
         else
-            ScreenManager.Instance.current_screen = this.GetScreen(1);
+            ScreenManager.Instance.current_screen = this.GetScreen((int) ScreenType.START);
         if (ScreenManager.Instance.current_screen)
             ScreenManager.Instance.current_screen.autoScale = true;
     }

@@ -59,17 +59,15 @@ public class ScreenOptions : MonoBehaviour {
 		if(GM)
 			GM.SetFR(1);
 		
-		// Screen indices follow the ScreenType values: 1 START, 13 PAYBACK, 11 STORY, 2 CREDIT.
-		scr_start = SM.GetScreen(1).gameObject;	
-		scr_paiement = SM.GetScreen(13).gameObject;	
-		scr_story =  SM.GetScreen(11).gameObject;	
-		scr_credit = SM.GetScreen(2).gameObject;
+		scr_start = SM.GetScreen((int)ScreenType.START).gameObject;	
+		scr_paiement = SM.GetScreen((int)ScreenType.PAYBACK).gameObject;	
+		scr_story =  SM.GetScreen((int)ScreenType.STORY).gameObject;	
+		scr_credit = SM.GetScreen((int)ScreenType.CREDIT).gameObject;
 		
-		// Indices 3 to 6 are ScreenType WORLD_0 to WORLD_3.
-		scr_world_0 = SM.GetScreen(3).gameObject;
-		scr_world_1 = SM.GetScreen(4).gameObject;
-		scr_world_2 = SM.GetScreen(5).gameObject;
-		scr_world_3 = SM.GetScreen(6).gameObject;
+		scr_world_0 = SM.GetScreen((int)ScreenType.WORLD_0).gameObject;
+		scr_world_1 = SM.GetScreen((int)ScreenType.WORLD_1).gameObject;
+		scr_world_2 = SM.GetScreen((int)ScreenType.WORLD_2).gameObject;
+		scr_world_3 = SM.GetScreen((int)ScreenType.WORLD_3).gameObject;
 		
 		play = (PlaneButton)scr_start.transform.FindChild("Play_button").gameObject.GetComponent(typeof(PlaneButton));
 	    title = (PlaneIcon)scr_start.transform.FindChild("Titre_icon").gameObject.GetComponent(typeof(PlaneIcon));
